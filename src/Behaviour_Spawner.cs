@@ -118,7 +118,7 @@ public class Spawner : Behaviour, IReactToUIEditor, IIgnoreSpellMove {
 	void WorldObjectSelector_WorldObjectSelected(GameObject gameObject) {
 		// Spawn marker preview only follows selection in Testing mode, and is not hidden while
 		// cubes are still spawning.
-		if (MonoSingleton<GameController>.instance.currentGameMode == GameController.GameMode.Testing) {
+		if (MonoSingleton<GameController>.instance.currentGameMode == GameMode.Test) {
 			if (this.gameObject == gameObject) {
 				ShowSpawner ();
 			} else if(!IsInvoking ("SpawnCube")) {

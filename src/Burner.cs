@@ -22,7 +22,7 @@ public class Burner : Behaviour, IOverwriteMaterial
     {
         foreach (Transform child in transform)
         {
-            if (child.name == "ObjectChild")
+            if (child.tag == "ObjectChild")
             {
                 BurnerCollision collider = child.gameObject.GetComponent<BurnerCollision>();
                 if (collider != null)

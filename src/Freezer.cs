@@ -22,7 +22,7 @@ public class Freezer : Behaviour, IOverwriteMaterial
     {
         foreach (Transform child in transform)
         {
-            if (child.name == "ObjectChild")
+            if (child.tag == "ObjectChild")
             {
                 FreezerCollision collider = child.gameObject.GetComponent<FreezerCollision>();
                 if (collider != null)

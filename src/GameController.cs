@@ -606,7 +606,7 @@ public class GameController : MonoSingleton<GameController>
 			MonoSingleton<AnalyticsController>.instance.LevelFail(World, Level, Name, cubesSaved, gemsWon, Singleton<PlayerDataManager>.instance.GetTotalStarsWon(), Singleton<PlayerDataManager>.instance.GemsCollected);
 
 		} else {
-			MonoSingleton<AnalyticsController>.instance.LevelComplete(World, Level, Name, cubesSaved, gemsWon, starsWon, Singleton<PlayerDataManager>.instance.GetTotalStarsWon(), Singleton<PlayerDataManager>.instance.GemsCollected);
+			MonoSingleton<AnalyticsController>.instance.LevelComplete(World, Level, Name, cubesSaved, starsWon, gemsWon, Singleton<PlayerDataManager>.instance.GetTotalStarsWon(), Singleton<PlayerDataManager>.instance.GemsCollected);
 
 		}
 

@@ -19,6 +19,7 @@ public class LevelContainer
     /// progress.
     /// </summary>
     public string ID { get { return World + "_" + Stage; } }
+    [XmlIgnore]
     public Level Level { get; private set; }
 
     public int StarsWon { get { return PlayerDataManager.instance.GetStarsWon(this.ID); } }

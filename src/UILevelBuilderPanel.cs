@@ -153,7 +153,7 @@ public class UILevelBuilderPanel : MonoSingleton<UILevelBuilderPanel> {
 		if (paths.Length > 0) {
 			savePath = paths[0];
 			if (!string.IsNullOrEmpty(savePath)) {
-				GameController.instance.ImportLevel(savePath);
+				GameController.instance.ImportLevel(savePath, false);
 				BehaviourBar.DeSelectAndClear();
 				RefreshUI();
 			}
@@ -165,7 +165,7 @@ public class UILevelBuilderPanel : MonoSingleton<UILevelBuilderPanel> {
         OnClickHideButton();
         // The saved file is reloaded before play, so unsaved edits are not part of the test run.
         if (!string.IsNullOrEmpty(savePath)) {
-            GameController.instance.ImportLevel(savePath);
+            GameController.instance.ImportLevel(savePath, false);
         }
         GameController.instance.StartLevel();
     }
@@ -176,13 +176,13 @@ public class UILevelBuilderPanel : MonoSingleton<UILevelBuilderPanel> {
         GameController.instance.EndLevel();
         // Reloading after the test restores the saved layout that play may have changed.
         if (!string.IsNullOrEmpty(savePath)) {
-            GameController.instance.ImportLevel(savePath);
+            GameController.instance.ImportLevel(savePath, false);
         }
     }
 
     public void OnClickToggleModeButton() {
         GameController.instance.ToggleGameMode();
-        ModeButtonText.text = GameController.instance.currentGameMode == GameMode.EDIT ? "Edit" : "Play";
+        ModeButtonText.text = GameController.instance.currentGameMode == GameMode.Edit ? "Edit" : "Play";
     }
 
     public void OnClickQuitButton() {
