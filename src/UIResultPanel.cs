@@ -48,6 +48,7 @@ public class UIResultPanel : MonoBehaviour {
 	bool showSocialPanel, showAddPanel;
 	public float positionOffsetSocial = 75;
 	bool showAddsAvailable = true;
+	int gemsStart;
 	
 	void Start () {
 		resultsPanelFader.gameObject.SetActive(false);
@@ -63,6 +64,9 @@ public class UIResultPanel : MonoBehaviour {
 	}
 	
 	void GameController_EndGame(){
+		// Read before GameController awards this level's gems, so the delayed results do not count
+		// them twice.
+		gemsStart = PlayerDataManager.instance.GemsCollected;
 		if (GameController.instance.delayOnEndLevel) {
 			StartCoroutine(DoEndGame());
 		} else {
@@ -107,7 +111,6 @@ public class UIResultPanel : MonoBehaviour {
         levelText.text = resultText;
 		reasonText.text = "World " + GameController.instance.World + " : Level " + GameController.instance.Level;
 
-		int gemsStart = PlayerDataManager.instance.GemsCollected;
 		int gemsWon = GameController.instance.gemsWon;
 
 		// The first reveal waits for the fade-in and 0.2 s more.
