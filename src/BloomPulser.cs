@@ -31,6 +31,7 @@ public class BloomPulser : MonoBehaviour
 			enabled = false;
 		} else {
 			baseIntensity = fastBloom.intensity;
+			currentIntensity = baseIntensity;
 			CubeController.CubeSaved += CubeController_CubeSaved;
 		}
 	}
