@@ -36,9 +36,12 @@ public abstract class GameTest : IDisposable
 		return UnityEngine.Object.FindObjectOfType<T>();
 	}
 
+	/// <summary>A script that throws fails the test, though the engine goes on.</summary>
 	public void Dispose()
 	{
+		var thrown = EngineLoop.Exceptions.ConvertAll(e => e.ToString());
 		EngineLoop.Clear();
 		Console.SetOut(console);
+		Assert.True(thrown.Count == 0, string.Join("\n", thrown));
 	}
 }

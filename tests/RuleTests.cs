@@ -10,6 +10,7 @@ public class RuleTests : GameTest
 
 	GameController Import(string id)
 	{
+		Run("wait 0.1");
 		GameGlobals.SelectedLevelID = id;
 		GameController gc = GameController.instance;
 		gc.ImportLevel(gc.currentLevelContainer.Resource, true);
