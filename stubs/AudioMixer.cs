@@ -14,7 +14,7 @@ namespace UnityEngine.Audio
 			groups = new List<AudioMixerGroup>();
 			foreach (string groupName in groupNames)
 			{
-				groups.Add(new AudioMixerGroup(this, groupName));
+				groups.Add(new AudioMixerGroup(groupName));
 			}
 		}
 
@@ -42,12 +42,9 @@ namespace UnityEngine.Audio
 
 	public class AudioMixerGroup : Object
 	{
-		internal AudioMixerGroup(AudioMixer mixer, string groupName)
+		internal AudioMixerGroup(string groupName)
 		{
-			audioMixer = mixer;
 			name = groupName;
 		}
-
-		public AudioMixer audioMixer { get; private set; }
 	}
 }

@@ -14,11 +14,6 @@ namespace UnityEngine
 			set { gameObject.tag = value; }
 		}
 
-		public bool CompareTag(string tag)
-		{
-			return gameObject.CompareTag(tag);
-		}
-
 		public T GetComponent<T>()
 		{
 			return gameObject.GetComponent<T>();

@@ -17,10 +17,8 @@ namespace UnityEngine.EventSystems
 	{
 		public PointerEventData(EventSystem eventSystem)
 		{
-			this.eventSystem = eventSystem;
 		}
 
-		public EventSystem eventSystem { get; private set; }
 		/// <summary>The pointer's screen point.</summary>
 		public Vector2 position { get; set; }
 		/// <summary>How far the pointer moved since the last event.</summary>

@@ -58,11 +58,6 @@ namespace UnityEngine
 			EngineLoop.Refresh(this);
 		}
 
-		public bool CompareTag(string tag)
-		{
-			return this.tag == tag;
-		}
-
 		/// <summary>Creates a component of type without sending it anything; the first one made is the Transform.</summary>
 		internal Component Attach(Type type)
 		{
