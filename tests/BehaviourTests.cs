@@ -5,8 +5,6 @@ using Xunit;
 
 public class BehaviourTests : GameTest
 {
-	static GameController Game { get { return GameController.instance; } }
-
 	/// <summary>Imports a level of Resources/Levels once the launch menu is up.</summary>
 	void Load(string level)
 	{

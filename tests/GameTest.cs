@@ -31,6 +31,9 @@ public abstract class GameTest : IDisposable
 		return output.ToString().Substring(start);
 	}
 
+	protected static GameController Game { get { return GameController.instance; } }
+	protected static PlayerDataManager Data { get { return PlayerDataManager.instance; } }
+
 	protected static T Find<T>() where T : UnityEngine.Object
 	{
 		return UnityEngine.Object.FindObjectOfType<T>();

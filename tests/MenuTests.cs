@@ -5,7 +5,6 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-	static PlayerDataManager data => PlayerDataManager.instance;
 
 	static T Part<T>(System.Func<T, bool> match) where T : Object => Object.FindObjectsOfType(typeof(T)).Cast<T>().First(match);
 	static UIWorldSelectButton Stage(string text) => Part<UIWorldSelectButton>(b => b.WorldText.text == text);
@@ -31,7 +30,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void WorldAndStageSelectShowStarsLocksAndStartAStage()
 	{
-		data.UpdateLevelData("1_1", 5, 3);
+		Data.UpdateLevelData("1_1", 5, 3);
 		string worlds = Run("wait 1\nclick UILaunchPanel.OnClickPlayGame\nwait 2\nshow");
 		Assert.Contains("StarTotalText: 3/42", worlds);
 		Assert.Contains("StarText: 3/36", worlds);
@@ -58,27 +57,27 @@ public class MenuTests : GameTest
 	[Fact]
 	public void StoreSellsSpellChargesForGemsAndAdsGiveGems()
 	{
-		data.AwardGems(30);
-		data.UnlockSpell("Freeze_Freeze");
+		Data.AwardGems(30);
+		Data.UnlockSpell("Freeze_Freeze");
 		Run("wait 1\nclick UILaunchPanel.OnClickStore\nwait 1");
 		UIStoreButton freeze = Item("Freeze");
 		Assert.True(freeze.itemButton.interactable);
 		freeze.OnClickButton();
-		Assert.Equal(20, data.GemsCollected);
+		Assert.Equal(20, Data.GemsCollected);
 		Assert.Equal(3, freeze.charges.Count(c => c.activeSelf));
 		UIStorePanel.instance.watchAddButton.OnClickButton();
-		Assert.InRange(data.GemsCollected, 25, 35);
-		Assert.Contains("gemCount: " + data.GemsCollected, Run("wait 1\nshow"));
+		Assert.InRange(Data.GemsCollected, 25, 35);
+		Assert.Contains("gemCount: " + Data.GemsCollected, Run("wait 1\nshow"));
 	}
 
 	[Fact]
 	public void StoreRefusesSpellsAtMaxLockedOrTooDear()
 	{
-		data.UnlockSpell("Freeze_Freeze");
+		Data.UnlockSpell("Freeze_Freeze");
 		for (int i = 0; i < 4; i++)
-			data.CheatAwardSpellCast("Freeze_Freeze");
-		data.UnlockSpell("Haste_Haste");
-		data.AwardGems(5);
+			Data.CheatAwardSpellCast("Freeze_Freeze");
+		Data.UnlockSpell("Haste_Haste");
+		Data.AwardGems(5);
 		Run("wait 1\nclick UILaunchPanel.OnClickStore\nwait 1");
 		UIStoreButton max = Item("Freeze");
 		UIStoreButton poor = Item("Haste");
@@ -88,18 +87,18 @@ public class MenuTests : GameTest
 		Assert.True(poor.itemPrice.gameObject.activeSelf && !poor.itemPrice.color.Equals(Color.white));
 		Assert.True(locked.lockObject.activeSelf && !locked.spellPanel.activeSelf);
 		UIStoreButton.OnAdvertismentComplete(UnityEngine.Advertisements.ShowResult.Skipped);
-		Assert.Equal(5, data.GemsCollected);
+		Assert.Equal(5, Data.GemsCollected);
 	}
 
 	[Fact]
 	public void SettingsAreKeptAndApplied()
 	{
-		data.AwardGems(50);
+		Data.AwardGems(50);
 		Run("wait 1\nclick UILaunchPanel.OnClickSettings\nwait 1\ntype UISettingsPanel.musicSlider 90\nclick UISettingsPanel.OnChangeMusicSetting\n" +
 			"type UISettingsPanel.sfxSlider 10\nclick UISettingsPanel.OnChangeSFXSetting\ntype UISettingsPanel.musicToggle false\nclick UISettingsPanel.OnMusicToggle\n" +
 			"type UISettingsPanel.sfxToggle false\nclick UISettingsPanel.OnSFXToggle\ntype UISettingsPanel.tipsToggle false\nclick UISettingsPanel.OnToggleShowTips\n" +
 			"click UISettingsPanel.OnClickResetData\nwait 1");
-		Assert.Equal(0, data.GemsCollected);
+		Assert.Equal(0, Data.GemsCollected);
 		SceneManager.LoadScene("Launch");
 		Run("wait 0.03");
 		Assert.False(Music.isPlaying);
@@ -116,8 +115,8 @@ public class MenuTests : GameTest
 	public void TipsSeenCanBeBrowsedFromTheMenu()
 	{
 		Assert.False(UILaunchPanel.instance.TipButton.activeSelf);
-		data.SetTipSeen("Save_Cubes_1_1");
-		data.SetTipSeen("Earn_Stars_1_1");
+		Data.SetTipSeen("Save_Cubes_1_1");
+		Data.SetTipSeen("Earn_Stars_1_1");
 		SceneManager.LoadScene("Launch");
 		string shown = Run("wait 1\nclick UILaunchPanel.OnClickTips\nwait 1\nshow");
 		Assert.Contains("tipTitle: Earn Stars", shown);
@@ -146,7 +145,7 @@ public class MenuTests : GameTest
 	public void CheatKeysGiveGemsChargesAndSpells()
 	{
 		Run("wait 1\nkey C\nkey C\nkey V\nkey Z\nkey X");
-		Assert.Equal(10, data.GemsCollected);
+		Assert.Equal(10, Data.GemsCollected);
 		Assert.All(SpellLoader.instance.GetAllSpells(), s => Assert.True(s.Unlocked && s.NumberAvailable == 3));
 	}
 

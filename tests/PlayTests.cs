@@ -8,9 +8,6 @@ using Xunit;
 
 public class PlayTests : GameTest
 {
-	static GameController Game { get { return GameController.instance; } }
-	static PlayerDataManager Data { get { return PlayerDataManager.instance; } }
-
 	/// <summary>Starts stage id from the stage select, reads its new tips, and waits out the countdown.</summary>
 	string Play(string id = "1_1")
 	{

@@ -6,8 +6,6 @@ using Xunit;
 
 public class RuleTests : GameTest
 {
-	static PlayerDataManager Data { get { return PlayerDataManager.instance; } }
-
 	GameController Import(string id)
 	{
 		Run("wait 0.1");
