@@ -12,11 +12,6 @@ public class EditorTests : GameTest
 	static UILevelBuilderPanel Builder { get { return UILevelBuilderPanel.instance; } }
 	static readonly string Levels = Path.Combine(AppContext.BaseDirectory, "Resources", "Levels");
 
-	static T[] All<T>()
-	{
-		return Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-	}
-
 	/// <summary>Types into the behaviour panel's field of that name (the last one shown) and sends its change.</summary>
 	static void Edit(string field, string text)
 	{

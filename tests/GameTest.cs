@@ -2,6 +2,7 @@
 // commands, with the console captured.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -37,6 +38,12 @@ public abstract class GameTest : IDisposable
 	protected static T Find<T>() where T : UnityEngine.Object
 	{
 		return UnityEngine.Object.FindObjectOfType<T>();
+	}
+
+	/// <summary>Every live, active T.</summary>
+	protected static T[] All<T>()
+	{
+		return UnityEngine.Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 	}
 
 	/// <summary>A script that throws fails the test, though the engine goes on.</summary>

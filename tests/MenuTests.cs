@@ -5,8 +5,7 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-
-	static T Part<T>(System.Func<T, bool> match) where T : Object => Object.FindObjectsOfType(typeof(T)).Cast<T>().First(match);
+	static T Part<T>(System.Func<T, bool> match) where T : Object => All<T>().First(match);
 	static UIWorldSelectButton Stage(string text) => Part<UIWorldSelectButton>(b => b.WorldText.text == text);
 	static UIStoreButton Item(string name) => Part<UIStoreButton>(b => b.itemName.text == name);
 	static AudioSource Music => Part<AudioSource>(a => a.gameObject.name == "Music(Clone)");
