@@ -1,9 +1,8 @@
 // Stand-in for UnityEngine.Resources (the Unity engine): loads assets from the Resources folder beside the
 // assemblies by path without extension: .xml/.json/.txt a TextAsset, .prefab a GameObject template, .wav an
 // AudioClip (length from the WAV header), .png a Sprite, .mat a Material, .physicMaterial a PhysicMaterial;
-// null for a missing path. An asset is
-// loaded once and is the same object on every load. A prefab is plain text, one object a line, two spaces of
-// indent per child level: `name [tag=T] [inactive]: Comp Comp(field=value, field2="text, with comma")`.
+// null for a missing path. An asset is loaded once and is the same object on every load. A prefab is plain
+// text, one object a line, two spaces of indent per child level: `name [tag=T] [inactive]: Comp Comp(field=value)`.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -11,6 +10,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
@@ -157,7 +157,7 @@ namespace UnityEngine
 			foreach (string raw in File.ReadAllLines(file))
 			{
 				string line = raw.Trim();
-				if (line.Length == 0 || line.StartsWith("#"))
+				if (line.Length == 0)
 					continue;
 				int depth = Math.Min((raw.Length - raw.TrimStart(' ').Length) / 2, levels.Count);
 				if (depth == 0 && levels.Count > 0)
@@ -188,43 +188,17 @@ namespace UnityEngine
 
 		static void AddComponents(GameObject go, string text, string file)
 		{
-			for (int i = 0; i < text.Length; )
+			foreach (Match m in Regex.Matches(text, @"(\w+)(?:\(([^)]*)\))?"))
 			{
-				if (text[i] == ' ')
-				{
-					i++;
-					continue;
-				}
-				int start = i;
-				while (i < text.Length && text[i] != ' ' && text[i] != '(')
-					i++;
-				string typeName = text.Substring(start, i - start);
-				var values = new List<string>();
-				if (i < text.Length && text[i] == '(')
-				{
-					var value = new StringBuilder();
-					bool quoted = false;
-					for (i++; i < text.Length && (quoted || text[i] != ')'); i++)
-						if (text[i] == '"')
-							quoted = !quoted;
-						else if (text[i] == ',' && !quoted)
-						{
-							values.Add(value.ToString());
-							value.Clear();
-						}
-						else
-							value.Append(text[i]);
-					values.Add(value.ToString());
-					i++;
-				}
+				string typeName = m.Groups[1].Value;
 				Type type = ComponentType(typeName);
 				if (type == null)
 				{
 					Debug.LogError("Prefab " + file + ": no component type named '" + typeName + "'");
 					continue;
 				}
-				Component c = type == typeof(Transform) ? go.transform : go.AddComponent(type);
-				foreach (string pair in values.Where(v => v.Trim().Length > 0))
+				Component c = go.AddComponent(type);
+				foreach (string pair in m.Groups[2].Value.Split(',', StringSplitOptions.RemoveEmptyEntries))
 				{
 					int eq = pair.IndexOf('=');
 					if (eq < 0 || !SetMember(c, pair.Substring(0, eq).Trim(), pair.Substring(eq + 1).Trim()))
