@@ -126,6 +126,12 @@ public static class Commands
 			object[] values;
 			try { values = ps.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray(); }
 			catch (Exception e) { why = e.Message; continue; }
+			string refused = Scene.Refusal(c, name);
+			if (refused != null)
+			{
+				Console.Out.WriteLine("Error: " + target + ": " + refused);
+				return;
+			}
 			m.Invoke(c, values);
 			return;
 		}
@@ -211,7 +217,7 @@ public static class Commands
 		}
 	}
 
-	static bool Seen(Transform t)
+	internal static bool Seen(Transform t)
 	{
 		CanvasGroup group = t.GetComponent<CanvasGroup>();
 		Vector3 scale = t.localScale;

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.EventSystems;
@@ -71,6 +72,24 @@ public static class Scene
 		{ typeof(UITipsPanel), "tipsFaderPanel" }, { typeof(UIResultPanel), "resultsPanelFader" },
 		{ typeof(UIWorldSelectButton), "WorldButton;WorldButton/LockImage:starsRequiredText" }, { typeof(UILogPanel), "scrollView:text" },
 	};
+
+	/// <summary>
+	/// The button that calls a handler, by `Type.Method`: the field holding it (`a.b`: field b of the
+	/// part in field a). Other panel handlers are called by the buttons of the panel's holder part.
+	/// </summary>
+	static readonly Dictionary<string, string> Buttons = new Dictionary<string, string> {
+		{ "UIWorldSelectButton.OnClick", "WorldButton" }, { "UIStageSelectButton.OnClickStart", "startButton" },
+		{ "UIStoreButton.OnClickButton", "itemButton" }, { "UIResultPanel.OnClickNextLevel", "nextButtonControl.NextButton" },
+		{ "UISharePanel.OnClickTwitter", "twitterButton" }, { "UISharePanel.OnClickFacebook", "facebookButton" },
+		{ "UISpellButton.OnCick", "spellButton" }, { "UILaunchPanel.OnClickPlayGame", "SelectLevelButton" },
+		{ "UILaunchPanel.OnClickQuit", "QuitLevelButton" }, { "UILaunchPanel.OnClickRestart", "RestartLevelButton" },
+		{ "UILaunchPanel.OnClickTips", "TipButton" }, { "UILaunchPanel.OnClickExitGame", "QuitGameButton" },
+		{ "UITipsPanel.OnClickPrevious", "previousButton" }, { "UITipsPanel.OnClickNext", "nextButton" },
+		{ "UITipsPanel.OnClickConfirm", "confirmButton" }, { "UITipsPanel.OnClickBack", "backButton" },
+	};
+
+	/// <summary>The names of the panel handlers that a button, toggle, slider or field calls.</summary>
+	static readonly Regex Handler = new Regex("^On.*(Click|Cick|Edit|Change|Toggle|Drag)");
 
 	/// <summary>The parts that exist once in the scene, which a field of their type points at.</summary>
 	static readonly Dictionary<Type, Component> once = new Dictionary<Type, Component>();
@@ -200,6 +219,32 @@ public static class Scene
 		}
 		foreach (Transform child in go.transform.Cast<Transform>().ToList())
 			Fill(child.gameObject);
+	}
+
+	/// <summary>
+	/// Why the user cannot reach handler `method` of c, or null when they can: the button that calls
+	/// it (or the panel part holding it) must be seen, interactable and not covered. Methods that no
+	/// button calls are always reached.
+	/// </summary>
+	public static string Refusal(Component c, string method)
+	{
+		string key = c.GetType().Name + "." + method, path, specs;
+		Object part = c;
+		if (Buttons.TryGetValue(key, out path))
+			part = (Object)path.Split('.').Aggregate((object)c, (o, f) => o.GetType().GetField(f).GetValue(o));
+		else if (!c.GetType().Name.StartsWith("UI") || !Handler.IsMatch(method))
+			return null;
+		else if (Holder.TryGetValue(c.GetType(), out specs) && !specs.Split(';')[0].Contains(":"))
+			part = (Object)c.GetType().GetField(specs.Split(';')[0].Split('/').Last()).GetValue(c);
+		Transform t = Of(part);
+		Button button = t.GetComponent<Button>();
+		if (!t.gameObject.activeInHierarchy || !Commands.Seen(t))
+			return "its button is hidden";
+		if (button != null && !button.interactable)
+			return "its button is not interactable";
+		if (c is UISpellButton && UIHUD.instance.SpellBlocker.activeInHierarchy)
+			return "its button is covered";
+		return null;
 	}
 
 	static Transform Of(Object part)

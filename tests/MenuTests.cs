@@ -35,6 +35,8 @@ public class MenuTests : GameTest
 		Assert.Contains("StarText: 3/36", worlds);
 		Assert.Contains("starsRequiredText: You need 27 more stars", worlds);
 		Assert.False(Stage("2. Purple Zone").WorldButton.interactable);
+		Assert.Contains("Error: UIWorldSelectButton#2.OnClick: its button is not interactable", Run("click UIWorldSelectButton#2.OnClick"));
+		Assert.Contains("WorldText: 2. Purple Zone", Run("wait 2\nshow"));
 		Stage("1. Teal Zone").OnClick();
 		string stages = Run("wait 2\nshow");
 		Assert.Contains("WorldText: 2. Slider", stages);
@@ -85,6 +87,9 @@ public class MenuTests : GameTest
 		Assert.True(max.maxedOutText.gameObject.activeSelf && !max.itemPrice.gameObject.activeSelf);
 		Assert.True(poor.itemPrice.gameObject.activeSelf && !poor.itemPrice.color.Equals(Color.white));
 		Assert.True(locked.lockObject.activeSelf && !locked.spellPanel.activeSelf);
+		string click = "click UIStoreButton#" + (System.Array.IndexOf(All<UIStoreButton>(), locked) + 1) + ".OnClickButton";
+		Assert.Contains("Error: " + click.Substring(6) + ": its button is not interactable", Run(click));
+		Assert.Equal((5, 0), (Data.GemsCollected, Data.GetNumberSpellCastsAvailable("Cubes_Cubes")));
 		UIStoreButton.OnAdvertismentComplete(UnityEngine.Advertisements.ShowResult.Skipped);
 		Assert.Equal(5, Data.GemsCollected);
 	}

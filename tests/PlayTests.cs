@@ -14,7 +14,8 @@ public class PlayTests : GameTest
 		Run("wait 1\nclick UILaunchPanel.OnClickPlayGame\nwait 1\nclick UIWorldSelectButton#1.OnClick\nwait 1");
 		UIStageSelectPanel.instance.StageButtonClicked(LevelContainerLoader.instance.GetLevelContainer(id));
 		string log = Run("wait 2");
-		if (Game.Paused) log += Run("click UITipsPanel.OnClickNext\nclick UITipsPanel.OnClickNext\nclick UITipsPanel.OnClickConfirm");
+		while (UITipsPanel.instance.nextButton.activeInHierarchy) log += Run("click UITipsPanel.OnClickNext");
+		if (Game.Paused) log += Run("click UITipsPanel.OnClickConfirm");
 		return log + Run("wait 4");
 	}
 
@@ -33,7 +34,7 @@ public class PlayTests : GameTest
 		Assert.Contains("tipCount: Tip 1/2", log);
 		Assert.All(pieces, p => Assert.True(p.transform.localScale.x < p.data.xScale));
 		Assert.True(Game.Paused && Time.timeScale == 0f && Game.currentGameState == GameState.Spawning);
-		Assert.Contains("countdownText: 2", Run("click UITipsPanel.OnClickConfirm\nwait 1\nshow"));
+		Assert.Contains("countdownText: 2", Run("click UITipsPanel.OnClickNext\nclick UITipsPanel.OnClickConfirm\nwait 1\nshow"));
 		Assert.Equal((GameState.Countdown, 2), (Game.currentGameState, Data.GetNumberSpellCastsAvailable("Freeze_Freeze")));
 		Run("wait 9");
 		Assert.All(pieces, p => Assert.Equal(p.data.xScale, p.transform.localScale.x));
@@ -68,6 +69,8 @@ public class PlayTests : GameTest
 		Run("click UIHUD.OnClickPlayResume\nwait 2");
 		Assert.True(Game.Paused && Time.timeScale == 0f && Game.currentGameTime == left && UIHUD.instance.SpellBlocker.activeSelf);
 		Assert.True(UILaunchPanel.instance.RestartLevelButton.activeInHierarchy && UILaunchPanel.instance.QuitLevelButton.activeInHierarchy);
+		Assert.Contains("its button is covered", Run("click UISpellButton#1.OnCick"));
+		Assert.Equal((2, 0f), (Data.GetNumberSpellCastsAvailable("Freeze_Freeze"), Time.timeScale));
 		Run("click UIHUD.OnClickPlayResume\nwait 1");
 		Assert.False(Game.Paused || UILaunchPanel.instance.Showing);
 		Assert.True(Game.currentGameTime < left);
@@ -146,7 +149,8 @@ public class PlayTests : GameTest
 		Assert.Contains("cubeText: 0/5", shown);
 		Assert.Contains("gemText: 0", shown);
 		Assert.Contains("NextText: Need 2 Stars", shown);
-		Assert.False(Find<UIResultPanel>().nextButtonControl.NextButton.interactable);
+		Assert.Contains("its button is not interactable", Run("click UIResultPanel.OnClickNextLevel\nwait 1"));
+		Assert.Equal(("1_1", GameState.Stopped), (GameGlobals.SelectedLevelID, Game.currentGameState));
 		shown = Run("click UIResultPanel.OnClickReplayLevel\nwait 5") + Finish(1);
 		Assert.Contains("Analytics: LevelStart name=Drop One", shown);
 		Assert.Contains("NextText: Need 1 Star\n", shown);
@@ -183,6 +187,12 @@ public class PlayTests : GameTest
 		Assert.Contains("gemSetter: " + Data.GemsCollected + "\n", log);
 		Assert.Contains("Analytics: " + reported, log);
 		Assert.Contains("totalGems=" + Data.GemsCollected + (least == most ? ", stage=success}" : "}"), log);
+		if (least == most)
+		{
+			gems = Data.GemsCollected;
+			Assert.Contains("its button is not interactable", Run("click UISharePanel.OnClickTwitter\nclick UISharePanel.OnClickFacebook\nwait 2"));
+			Assert.Equal(gems, Data.GemsCollected);
+		}
 	}
 
 	[Fact]
