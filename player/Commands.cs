@@ -51,6 +51,7 @@ public static class Commands
 				GameObject pressed = Named(rest);
 				pressed.SendMessage("OnMouseDown");
 				pressed.SendMessage("OnMouseUp");
+				Wait(FrameTime);
 				break;
 			case "drag": Drag(string.Join(" ", words.Skip(1).Take(words.Length - 3)), Number(words[words.Length - 2]), Number(words[words.Length - 1])); break;
 			case "collide": Collide(words[1], words.Length > 2 ? int.Parse(words[2]) : int.MaxValue); break;
@@ -105,10 +106,13 @@ public static class Commands
 		return found[n - 1];
 	}
 
-	static GameObject Named(string name)
+	/// <summary>`NAME` or `NAME#n`: the n-th active object of that name, counting from 1, in the order they were made.</summary>
+	static GameObject Named(string spec)
 	{
-		GameObject go = GameObject.Find(name);
-		if (go == null) throw new ArgumentException("no active object " + name);
+		string[] parts = spec.Split('#');
+		int n = parts.Length > 1 ? int.Parse(parts[1]) : 1;
+		GameObject go = Object.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>().Where(g => g.name == parts[0]).ElementAtOrDefault(n - 1);
+		if (go == null) throw new ArgumentException("no active object " + spec);
 		return go;
 	}
 
@@ -161,7 +165,10 @@ public static class Commands
 		else throw new ArgumentException(target + " is no InputField, Toggle or Slider");
 	}
 
-	/// <summary>Drags the object from where it is to the screen point: begin, drag and end on its handlers.</summary>
+	/// <summary>
+	/// Drags the object from where it is to the screen point: mouse down, begin and drag on its
+	/// handlers in one frame, end and mouse up in the next.
+	/// </summary>
 	static void Drag(string name, float x, float y)
 	{
 		GameObject go = Named(name);
@@ -169,11 +176,15 @@ public static class Commands
 		if (handlers.Length == 0) throw new ArgumentException(name + " has no drag handler");
 		Vector3 from = Camera.main != null ? Camera.main.WorldToScreenPoint(go.transform.position) : go.transform.position;
 		var data = new PointerEventData(EventSystem.current) { position = new Vector2(from.x, from.y) };
+		go.SendMessage("OnMouseDown");
 		foreach (IBeginDragHandler h in handlers.OfType<IBeginDragHandler>()) h.OnBeginDrag(data);
 		data.position = new Vector2(x, y);
 		data.delta = new Vector2(x - from.x, y - from.y);
 		foreach (IDragHandler h in handlers.OfType<IDragHandler>()) h.OnDrag(data);
+		Wait(FrameTime);
 		foreach (IEndDragHandler h in handlers.OfType<IEndDragHandler>()) h.OnEndDrag(data);
+		go.SendMessage("OnMouseUp");
+		Wait(FrameTime);
 	}
 
 	/// <summary>

@@ -17,6 +17,8 @@ public static class Program
 		}
 		Application.persistentDataPath = Directory.CreateDirectory("PersistentData").FullName;
 		Scene.Build(mode);
+		// The engine shows the scene's first frame before the user can act on it.
+		Commands.Wait(Commands.FrameTime);
 		Commands.Run(Console.In);
 		return 0;
 	}

@@ -47,6 +47,10 @@ public class EditorTests : GameTest
 		Assert.Equal(2f, made.transform.localScale.x);
 		Assert.False(made.data.playerInteractable);
 		Assert.Equal("Fixed", made.GetComponentInChildren<Renderer>().material.name);
+		Run("click UIObjectCreateButton#2.OnClickCreate\npress Selector#2\ndrag Selector#2 0 -4\ntype UIWorldObjectPanel.xScale 3\nclick UIWorldObjectPanel.OnEditXScale");
+		WorldObjectController second = All<WorldObjectController>()[1];
+		Assert.Equal(new Vector3(3f, 1f, 1f), second.transform.localScale);
+		Assert.Equal((3f, -4f, "-4"), (made.data.yPosition, second.data.yPosition, Find<UIWorldObjectPanel>().yPosition.text));
 	}
 
 	[Fact]
@@ -75,10 +79,7 @@ public class EditorTests : GameTest
 		PortalData data = (PortalData)CreateWith("Portal").GetComponent<Portal>().data;
 		GizmoPortalPoint[] ends = All<GizmoPortalPoint>();
 		Assert.Equal(new[] { 1f, -1f }, ends.Select(g => g.transform.position.y));
-		GameObject inEnd = GameObject.Find("GizmoPortalPoint(Clone)");
-		inEnd.SendMessage("OnMouseDown");
 		Run("drag GizmoPortalPoint(Clone) 3 -2\nwait 0.1");
-		inEnd.SendMessage("OnMouseUp");
 		Assert.Equal(new[] { 3f, -2f }, new[] { data.inXOffset, data.inYOffset });
 	}
 
