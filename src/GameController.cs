@@ -399,7 +399,7 @@ public class GameController : MonoSingleton<GameController>
 
 	public void StartTips()
 	{
-		if (Singleton<TipLoader>.instance.HasPendingTips (currentLevelContainer.World, currentLevelContainer.Stage)) {
+		if (Singleton<PlayerDataManager>.instance.AutoShowTips && Singleton<TipLoader>.instance.HasPendingTips (currentLevelContainer.World, currentLevelContainer.Stage)) {
 			// Pausing sets timeScale to 0, and CompleteTips must be called to resume. It unpauses
 			// and starts the countdown.
 			Pause (true);

@@ -113,6 +113,10 @@ public class MenuTests : GameTest
 		SoundController.instance.mixer.GetFloat("musicVolume", out float music);
 		SoundController.instance.mixer.GetFloat("sfxVolume", out float sfx);
 		Assert.Equal((6f, -22f), (music, sfx));
+		string level = Run("wait 1\nclick UILaunchPanel.OnClickPlayGame\nwait 1\nclick UIWorldSelectButton#1.OnClick\nwait 1\nclick UIWorldSelectButton#1.OnClick\nwait 3\nshow");
+		Assert.Contains("countdownText: ", level);
+		Assert.DoesNotContain("tipTitle", level);
+		Assert.False(GameController.instance.Paused || Data.IsTipSeen("Save_Cubes_1_1"));
 	}
 
 	[Fact]
