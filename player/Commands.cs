@@ -189,7 +189,8 @@ public static class Commands
 
 	/// <summary>
 	/// Up to n live cubes (active, tagged Cube, collider on) touch the first active object holding
-	/// T: both get OnCollisionEnter, or OnTriggerEnter when T's object's collider is a trigger.
+	/// T where it is (each cube is put at its position): both get OnCollisionEnter, or OnTriggerEnter
+	/// and OnTriggerStay (a frame inside) when T's object's collider is a trigger.
 	/// </summary>
 	static void Collide(string target, int n)
 	{
@@ -200,11 +201,13 @@ public static class Commands
 			.Where(c => c.enabled && c.gameObject.tag == "Cube" && c.gameObject != other).Take(n).ToList();
 		foreach (Collider cube in cubes)
 		{
+			cube.transform.position = other.transform.position;
 			if (trigger != null)
-			{
-				other.SendMessage("OnTriggerEnter", cube);
-				cube.gameObject.SendMessage("OnTriggerEnter", trigger);
-			}
+				foreach (string message in new[] { "OnTriggerEnter", "OnTriggerStay" })
+				{
+					other.SendMessage(message, cube);
+					cube.gameObject.SendMessage(message, trigger);
+				}
 			else
 			{
 				other.SendMessage("OnCollisionEnter", new Collision(cube.gameObject));

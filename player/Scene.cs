@@ -61,6 +61,14 @@ public static class Scene
 	};
 
 	/// <summary>
+	/// Parts named otherwise than their field, as in the scene file: the level's objects sit under
+	/// "CubeParent", which ScoreDisplay looks up by name, and the cubes under "Cubes".
+	/// </summary>
+	static readonly Dictionary<string, string> PartNames = new Dictionary<string, string> {
+		{ "WorldObjectParent", "CubeParent" }, { "CubeParent", "Cubes" },
+	};
+
+	/// <summary>
 	/// The field whose object holds a panel's other parts (`a/b`: b inside a), so hiding it hides
 	/// them; after a colon, only the parts named; a later `;` part wins. UIMover parts move on
 	/// their own and stay outside.
@@ -273,7 +281,8 @@ public static class Scene
 			f.SetValue(owner, single);
 			return single;
 		}
-		GameObject go = Make(f.Name, parent);
+		string name;
+		GameObject go = Make(PartNames.TryGetValue(f.Name, out name) ? name : f.Name, parent);
 		Type[] looked;
 		if (LookedUp.TryGetValue(f.Name, out looked))
 			foreach (Type l in looked) Add(go, l);

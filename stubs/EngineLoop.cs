@@ -16,6 +16,8 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
+		/// <summary>Calls that an outside SDK answers later, made at the start of the next frame.</summary>
+		internal static readonly List<Action> nextFrame = new List<Action>();
 		static readonly List<KeyValuePair<Object, double>> pendingDestroys = new List<KeyValuePair<Object, double>>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		internal static int frame;
@@ -30,6 +32,13 @@ namespace UnityEngine
 			unscaledTime += deltaTime;
 			time += Time.deltaTime;
 			Input.BeginFrame();
+			Action[] answers = nextFrame.ToArray();
+			nextFrame.Clear();
+			foreach (Action answer in answers)
+			{
+				try { answer(); }
+				catch (Exception e) { Report(e); }
+			}
 			// Destroys asked for between frames (by the player or a test) end the frame those calls stand for.
 			DestroyDue();
 			foreach (MonoBehaviour mb in Behaviours())
@@ -89,6 +98,7 @@ namespace UnityEngine
 			objects.Clear();
 			coroutines.Clear();
 			invokes.Clear();
+			nextFrame.Clear();
 			pendingDestroys.Clear();
 			Time.timeScale = 1f;
 			Input.Clear();

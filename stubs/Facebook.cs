@@ -1,6 +1,7 @@
-// Stand-in for Facebook.Unity (the Facebook SDK for Unity, an outside SDK): initialising, logging in and sharing succeed at once; nothing goes over the network.
+// Stand-in for Facebook.Unity (the Facebook SDK for Unity, an outside SDK): initialising, logging in and sharing succeed on the next frame, as the SDK answers later; nothing goes over the network.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Facebook.Unity
 {
@@ -70,38 +71,44 @@ namespace Facebook.Unity
 		public static bool IsInitialized { get; private set; }
 		public static bool IsLoggedIn { get; private set; }
 
-		/// <summary>Initialises and calls onInitComplete at once.</summary>
+		/// <summary>Initialises and calls onInitComplete on the next frame.</summary>
 		public static void Init(Action onInitComplete)
 		{
-			IsInitialized = true;
-			if (onInitComplete != null)
+			EngineLoop.nextFrame.Add(() =>
 			{
-				onInitComplete();
-			}
+				IsInitialized = true;
+				if (onInitComplete != null)
+				{
+					onInitComplete();
+				}
+			});
 		}
 
 		public static void ActivateApp()
 		{
 		}
 
-		/// <summary>Logs in as a stand-in user holding exactly the permissions asked for, then calls back.</summary>
+		/// <summary>Logs in as a stand-in user holding exactly the permissions asked for, then calls back, on the next frame.</summary>
 		public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
 		{
-			IsLoggedIn = true;
-			AccessToken.Set(new AccessToken("stand-in-user", permissions ?? new string[0]));
-			if (callback != null)
+			EngineLoop.nextFrame.Add(() =>
 			{
-				callback(new SuccessResult("{\"logged_in\":true}"));
-			}
+				IsLoggedIn = true;
+				AccessToken.Set(new AccessToken("stand-in-user", permissions ?? new string[0]));
+				if (callback != null)
+				{
+					callback(new SuccessResult("{\"logged_in\":true}"));
+				}
+			});
 		}
 
-		/// <summary>Calls back with a successful share of contentURL.</summary>
+		/// <summary>Calls back with a successful share of contentURL on the next frame.</summary>
 		public static void ShareLink(Uri contentURL, string contentTitle, string contentDescription, Uri photoURL,
 			FacebookDelegate<IShareResult> callback)
 		{
 			if (callback != null)
 			{
-				callback(new SuccessResult("{\"shared\":\"" + contentURL + "\"}"));
+				EngineLoop.nextFrame.Add(() => callback(new SuccessResult("{\"shared\":\"" + contentURL + "\"}")));
 			}
 		}
 	}

@@ -1,5 +1,6 @@
-// Stand-in for TwitterKit.Unity (the Twitter Kit for Unity, an outside SDK): logging in and composing a tweet succeed at once; nothing goes over the network.
+// Stand-in for TwitterKit.Unity (the Twitter Kit for Unity, an outside SDK): logging in and composing a tweet succeed on the next frame, as the SDK answers later; nothing goes over the network.
 using System;
+using UnityEngine;
 
 namespace TwitterKit.Unity
 {
@@ -26,23 +27,23 @@ namespace TwitterKit.Unity
 		{
 		}
 
-		/// <summary>Calls success with a new session at once.</summary>
+		/// <summary>Calls success with a new session on the next frame.</summary>
 		public static void LogIn(Action<TwitterSession> success, Action<ApiError> failure)
 		{
 			if (success != null)
 			{
-				success(new TwitterSession());
+				EngineLoop.nextFrame.Add(() => success(new TwitterSession()));
 			}
 		}
 
-		/// <summary>Calls success with a new tweet id at once.</summary>
+		/// <summary>Calls success with a new tweet id on the next frame.</summary>
 		public static void Compose(TwitterSession session, string imageUri, string text, string[] hashtags,
 			Action<string> success, Action<ApiError> failure, Action cancelled)
 		{
-			tweets++;
+			string id = (++tweets).ToString();
 			if (success != null)
 			{
-				success(tweets.ToString());
+				EngineLoop.nextFrame.Add(() => success(id));
 			}
 		}
 	}

@@ -89,19 +89,12 @@ public class BehaviourTests : GameTest
 		Load("portal");
 		Play();
 		Run("wait 1");
-		PortalIn ring = Find<PortalIn>();
 		CubeController cube = Find<CubeController>();
 		Run("collide PortalIn 1\nwait 0.1");
-		Assert.True(cube.rig.velocity.y < 0);
-		Assert.False(cube.rig.useGravity);
-		cube.transform.position = ring.transform.position;
-		Run("wait 0.1");
 		Assert.Equal(new Vector3(4f, 2f, 0f), cube.transform.position);
-		Assert.True(Sounding("Teleport"));
-		cube.rig.velocity = Vector3.zero;
-		Assert.True(Find<WindPhysics>().GetComponent<Collider>().enabled);
-		Find<WindPhysics>().SendMessage("OnTriggerStay", cube.col);
-		Assert.True(cube.rig.velocity.x > 0 && cube.rig.velocity.y > 0);
+		Assert.True(Sounding("Teleport") && cube.rig.useGravity);
+		Run("collide WindPhysics 1");
+		Assert.Equal(new Vector3(0.17f, 0.29f, 0f), cube.rig.velocity, (a, b) => Vector3.Distance(a, b) < 0.01f);
 	}
 
 	[Fact]

@@ -49,7 +49,9 @@ public class PlayTests : GameTest
 	{
 		Play();
 		UIHUD hud = UIHUD.instance;
-		Assert.Contains("CubesText: 1/5", Run("wait 2\ncollide SaverCollision 1\nwait 0.1\nshow"));
+		string shown = Run("wait 2\ncollide SaverCollision 1\nwait 0.1\nshow");
+		Assert.Contains("CubesText: 1/5", shown);
+		Assert.Contains("RemainingText: Remaining: 3", shown);
 		Assert.Equal(((int)(Game.currentGameTime + 0.9f)).ToString(), hud.TimerText.text);
 		Run(FormattableString.Invariant($"wait {Game.currentGameTime - 5.2f}"));
 		Assert.False(hud.TimeWarningPulse.GetComponent<Outline>().enabled || hud.TimerPulse.GetComponent<Outline>().enabled);
@@ -189,6 +191,7 @@ public class PlayTests : GameTest
 		Assert.Contains("totalGems=" + Data.GemsCollected + (least == most ? ", stage=success}" : "}"), log);
 		if (least == most)
 		{
+			Assert.True(log.IndexOf("stage=start}") < log.IndexOf("stage=success}"));
 			gems = Data.GemsCollected;
 			Assert.Contains("its button is not interactable", Run("click UISharePanel.OnClickTwitter\nclick UISharePanel.OnClickFacebook\nwait 2"));
 			Assert.Equal(gems, Data.GemsCollected);
