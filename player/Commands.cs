@@ -100,20 +100,23 @@ public static class Commands
 			.Where(a => a == typeof(GameController).Assembly || a == typeof(GameObject).Assembly)
 			.SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == parts[0] && typeof(Component).IsAssignableFrom(t));
 		if (type == null) throw new ArgumentException("no component type " + parts[0]);
-		int n = parts.Length > 1 ? int.Parse(parts[1]) : 1;
 		Component[] found = Object.FindObjectsOfType(type).OfType<Component>().ToArray();
-		if (n < 1 || n > found.Length) throw new ArgumentException("no active " + spec + " (" + found.Length + " active)");
-		return found[n - 1];
+		return Nth(found, spec) ?? throw new ArgumentException("no active " + spec + " (" + found.Length + " active)");
 	}
 
 	/// <summary>`NAME` or `NAME#n`: the n-th active object of that name, counting from 1, in the order they were made.</summary>
 	static GameObject Named(string spec)
 	{
+		string name = spec.Split('#')[0];
+		return Nth(Object.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>().Where(g => g.name == name), spec)
+			?? throw new ArgumentException("no active object " + spec);
+	}
+
+	/// <summary>The n-th of found for a spec ending in `#n` (the first without), counting from 1; null when there is none.</summary>
+	static T Nth<T>(IEnumerable<T> found, string spec) where T : class
+	{
 		string[] parts = spec.Split('#');
-		int n = parts.Length > 1 ? int.Parse(parts[1]) : 1;
-		GameObject go = Object.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>().Where(g => g.name == parts[0]).ElementAtOrDefault(n - 1);
-		if (go == null) throw new ArgumentException("no active object " + spec);
-		return go;
+		return found.ElementAtOrDefault((parts.Length > 1 ? int.Parse(parts[1]) : 1) - 1);
 	}
 
 	/// <summary>Calls public method M of the component as its button would, the words converted to its parameters.</summary>

@@ -242,8 +242,8 @@ public static class Scene
 			part = (Object)path.Split('.').Aggregate((object)c, (o, f) => o.GetType().GetField(f).GetValue(o));
 		else if (!c.GetType().Name.StartsWith("UI") || !Handler.IsMatch(method))
 			return null;
-		else if (Holder.TryGetValue(c.GetType(), out specs) && !specs.Split(';')[0].Contains(":"))
-			part = (Object)c.GetType().GetField(specs.Split(';')[0].Split('/').Last()).GetValue(c);
+		else if (Holder.TryGetValue(c.GetType(), out specs) && !(specs = specs.Split(';')[0]).Contains(":"))
+			part = (Object)c.GetType().GetField(specs.Split('/').Last()).GetValue(c);
 		Transform t = Of(part);
 		Button button = t.GetComponent<Button>();
 		if (!t.gameObject.activeInHierarchy || !Commands.Seen(t))

@@ -191,7 +191,7 @@ public class PlayTests : GameTest
 		Assert.Contains("totalGems=" + Data.GemsCollected + (least == most ? ", stage=success}" : "}"), log);
 		if (least == most)
 		{
-			Assert.True(log.IndexOf("stage=start}") < log.IndexOf("stage=success}"));
+			Assert.InRange(log.IndexOf("stage=start}"), 0, log.IndexOf("stage=success}"));
 			gems = Data.GemsCollected;
 			Assert.Contains("its button is not interactable", Run("click UISharePanel.OnClickTwitter\nclick UISharePanel.OnClickFacebook\nwait 2"));
 			Assert.Equal(gems, Data.GemsCollected);
