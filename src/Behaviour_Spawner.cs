@@ -50,11 +50,11 @@ public class Spawner : Behaviour, IReactToUIEditor, IIgnoreSpellMove {
 			cubeType = CubeType.Sphere;
 		}
 		GameObject cube = MonoSingleton<ObjectPool>.instance.Borrow ("Cubes/" + cubeType.ToString(), MonoSingleton<GameController>.instance.CubeParent.transform);
-		cube.GetComponent<CubeController> ().SetToStandardMode(cubeType);
-		cube.transform.position = SpawnLocation.transform.position;
 		// cubesRemaining reaching exactly 0 ends spawning; a numberToSpawn of 0 or less starts at
 		// 0 or below, so spawning never stops by itself.
 		cubesRemaining--;
+		cube.GetComponent<CubeController> ().SetToStandardMode(cubeType);
+		cube.transform.position = SpawnLocation.transform.position;
 		MonoSingleton<SoundController>.instance.PlaySFX ("Spawn");
 		if (cubesRemaining == 0) {
 			EndSpawningCubes ();

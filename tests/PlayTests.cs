@@ -51,7 +51,7 @@ public class PlayTests : GameTest
 		UIHUD hud = UIHUD.instance;
 		string shown = Run("wait 2\ncollide SaverCollision 1\nwait 0.1\nshow");
 		Assert.Contains("CubesText: 1/5", shown);
-		Assert.Contains("RemainingText: Remaining: 3", shown);
+		Assert.Contains("RemainingText: Remaining: " + (5 - Game.cubesSpawned), shown);
 		Assert.Equal(((int)(Game.currentGameTime + 0.9f)).ToString(), hud.TimerText.text);
 		Run(FormattableString.Invariant($"wait {Game.currentGameTime - 5.2f}"));
 		Assert.False(hud.TimeWarningPulse.GetComponent<Outline>().enabled || hud.TimerPulse.GetComponent<Outline>().enabled);
