@@ -66,7 +66,7 @@ namespace UnityEngine
 				}
 			invokes.RemoveAll(i => i.done);
 			foreach (Coroutine co in coroutines.Where(c => c.wait is WaitForEndOfFrame).ToArray())
-				if (!co.done && Alive(co) && co.wait is WaitForEndOfFrame)
+				if (!co.done && Alive(co))
 					Advance(co);
 			coroutines.RemoveAll(c => c.done);
 			DestroyDue();
