@@ -202,20 +202,23 @@ namespace UnityEngine
 					mb.enableSent = true;
 					Send(mb, "OnEnable");
 				}
-				else if (!mb.enabledValue && mb.enableSent)
-				{
-					mb.enableSent = false;
-					Send(mb, "OnDisable");
-				}
+				else if (!mb.enabledValue)
+					Disable(mb);
 			}
 			else
 			{
-				if (mb.enableSent)
-				{
-					mb.enableSent = false;
-					Send(mb, "OnDisable");
-				}
+				Disable(mb);
 				StopCoroutines(mb);
+			}
+		}
+
+		/// <summary>Sends OnDisable to mb when it has had OnEnable.</summary>
+		static void Disable(MonoBehaviour mb)
+		{
+			if (mb.enableSent)
+			{
+				mb.enableSent = false;
+				Send(mb, "OnDisable");
 			}
 		}
 
@@ -272,11 +275,7 @@ namespace UnityEngine
 				GameObject[] tree = Tree(go).ToArray();
 				foreach (GameObject o in tree)
 					foreach (MonoBehaviour mb in o.components.OfType<MonoBehaviour>().ToArray())
-						if (mb.enableSent)
-						{
-							mb.enableSent = false;
-							Send(mb, "OnDisable");
-						}
+						Disable(mb);
 				foreach (GameObject o in tree)
 				{
 					foreach (Component c in o.components.ToArray())
@@ -292,11 +291,8 @@ namespace UnityEngine
 			{
 				if (!c.gameObject.live)
 					return;
-				if (c is MonoBehaviour mb && mb.enableSent)
-				{
-					mb.enableSent = false;
-					Send(mb, "OnDisable");
-				}
+				if (c is MonoBehaviour mb)
+					Disable(mb);
 				Finish(c);
 				c.gameObject.components.Remove(c);
 			}
