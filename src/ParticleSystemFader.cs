@@ -56,7 +56,8 @@ public class ParticleSystemFader : MonoBehaviour {
         this.fadingIn = fadingIn;
         this.onFadeComplete = onFadeComplete;
 
-        // A new fade does not stop one already running; both coroutines write the alpha.
+        // A new fade replaces one already running.
+        StopAllCoroutines();
         StartCoroutine(DoFade());
     }
 

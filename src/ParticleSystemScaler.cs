@@ -63,7 +63,8 @@ public class ParticleSystemScaler : MonoBehaviour
         this.scaleEnd = scaleEnd;
         this.onScaleComplete = onScaleComplete;
 
-        // Running scales are not stopped, so overlapping calls compete.
+        // A new scale replaces one already running.
+        StopAllCoroutines();
         StartCoroutine(DoScale());
     }
 

@@ -47,7 +47,8 @@ public class UIMover : MonoBehaviour {
 		moveTimer = 0;
 		moveIn = false;
 		
-		// A second move started during one runs alongside it; Cancel stops all of them.
+		// A second move started during one replaces it; Cancel stops it.
+		StopAllCoroutines();
 		StartCoroutine(DoMove());
 	}
 
@@ -59,6 +60,7 @@ public class UIMover : MonoBehaviour {
 		moveTimer = 0;
 		moveIn = true;
 		
+		StopAllCoroutines();
 		StartCoroutine(DoMove());
 	}
 

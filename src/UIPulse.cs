@@ -63,7 +63,7 @@ public class UIPulse : MonoBehaviour {
 	}
 
 	IEnumerator DoPulse(bool doInfinitePulse = false) {
-		yield return new WaitForSeconds(pulseDelay);
+		yield return new WaitForSecondsRealtime(pulseDelay);
 		
 		pulse.enabled = true;
 

@@ -25,6 +25,7 @@ public class UIScaler : MonoBehaviour
     {
         scaleTimer = 0f;
         this.onScaleComplete = onScaleComplete;
+        StopAllCoroutines();
         StartCoroutine(DoScale());
     }
 

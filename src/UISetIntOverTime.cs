@@ -82,7 +82,7 @@ public class UISetIntOverTime : MonoBehaviour
         {
             // The callback fires only when a wait was requested; with waitTime of zero
             // onWaitComplete is never called.
-            yield return new WaitForSeconds(waitTime);
+            yield return new WaitForSecondsRealtime(waitTime);
             if (onWaitComplete != null)
                 onWaitComplete();
         }

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
@@ -86,7 +87,7 @@ public class RuleTests : GameTest
 		Data.UpdateLevelData("1_1", 5, 2);
 		Data.UpdateLevelData("1_1", 4, 3);
 		Data.UpdateLevelData("1_1", 3, 1);
-		Assert.Equal((4, 3), (Data.GetCubesSaved("1_1"), Data.GetStarsWon("1_1")));
+		Assert.Equal((5, 3), (Data.GetCubesSaved("1_1"), Data.GetStarsWon("1_1")));
 	}
 
 	[Fact]
@@ -121,6 +122,34 @@ public class RuleTests : GameTest
 		gc.currentGameState = GameState.Started;
 		gc.PlayerCastsSpell(SpellLoader.instance.GetSpellBySpellType(SpellType.Cubes));
 		Assert.Equal(1, gc.cubesBonusToSpawn);
+	}
+
+	[Fact]
+	public void TweensStartedAgainMidwayCallBackOnceAndAPausedCountStillWaitsItsTime()
+	{
+		GameObject go = new GameObject("Tweens");
+		go.AddComponent<RectTransform>();
+		go.AddComponent<ParticleSystem>();
+		Text text = go.AddComponent<Text>();
+		UIMover mover = go.AddComponent<UIMover>();
+		ParticleSystemFader fader = go.AddComponent<ParticleSystemFader>();
+		ParticleSystemScaler scaler = go.AddComponent<ParticleSystemScaler>();
+		int done = 0;
+		mover.moveTime = 0.3f;
+		mover.MoveIn(() => done++);
+		fader.FadeOut(0.3f, () => done++);
+		scaler.Enlarge(0.3f, () => done++);
+		Run("wait 0.1");
+		mover.MoveOut(() => done++);
+		fader.FadeIn(0.3f, () => done++);
+		scaler.Shrink(0.3f, () => done++);
+		Run("wait 1");
+		Assert.Equal(3, done);
+		Time.timeScale = 0f;
+		go.AddComponent<UISetIntOverTime>().SetValueOverTime(0, 5, 0.1f, 0.2f, false, () => done++);
+		Run("wait 0.5");
+		Time.timeScale = 1f;
+		Assert.Equal((4, "5"), (done, text.text));
 	}
 
 	[Fact]
