@@ -52,11 +52,10 @@ public class PlayerDataManager : Singleton<PlayerDataManager> {
 		}
 		if (data.LevelData.ContainsKey(ID)) {
 			PlayerLevelData levelData = data.LevelData[ID];
-			// Both values are overwritten when either one improves, so a lower partner value can
-			// replace a higher stored one.
+			// Each value keeps its best, so a lower partner value never replaces a higher stored one.
 			if (levelData.CubesSaved < CubesSaved || levelData.StarsWon < StarsWon) {
-				levelData.CubesSaved = CubesSaved;
-				levelData.StarsWon = StarsWon;
+				levelData.CubesSaved = Mathf.Max(levelData.CubesSaved, CubesSaved);
+				levelData.StarsWon = Mathf.Max(levelData.StarsWon, StarsWon);
 				SaveData ();
 			}
 		} else {
@@ -169,9 +168,8 @@ public class PlayerDataManager : Singleton<PlayerDataManager> {
 	}
 
 	private void InitSpellData() {
-		// Missing entries are added only when the counts differ; matching counts with different
-		// IDs are not checked.
-		if (Singleton<SpellLoader>.instance.SpellCount == data.SpellData.Count) {
+		// Missing entries are added whenever a spell has none, even when the counts match.
+		if (Singleton<SpellLoader>.instance.GetAllSpells().TrueForAll(spell => data.SpellData.ContainsKey(spell.ID))) {
 			return;
 		}
 		foreach(Spell spell in Singleton<SpellLoader>.instance.GetAllSpells()) {
@@ -224,7 +222,7 @@ public class PlayerDataManager : Singleton<PlayerDataManager> {
 	}
 	
 	private void InitWorldUnlockData() {
-		if (Singleton<ZoneLoader>.instance.ZoneCount == data.WorldUnlockData.Count) {
+		if (Singleton<ZoneLoader>.instance.GetAllZones().TrueForAll(zone => data.WorldUnlockData.ContainsKey(zone.ID))) {
 			return;
 		}
 		foreach(Zone zone in Singleton<ZoneLoader>.instance.GetAllZones()) {

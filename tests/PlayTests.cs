@@ -204,12 +204,18 @@ public class PlayTests : GameTest
 		Play();
 		Finish(3);
 		int gems = Data.GemsCollected;
-		typeof(Singleton<PlayerDataManager>).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		FieldInfo instance = typeof(Singleton<PlayerDataManager>).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
+		instance.SetValue(null, null);
 		EngineLoop.Clear();
 		Scene.Build(GameMode.Play);
 		Assert.Equal((2, 3, gems), (Data.GetStarsWon("1_1"), Data.GetCubesSaved("1_1"), Data.GemsCollected));
 		Assert.True(Data.GetSpellUnlocked("Freeze_Freeze") && Data.IsTipSeen("Earn_Stars_1_1"));
 		Assert.Contains("StarTotalText: 2/42", Run("wait 1\nclick UILaunchPanel.OnClickPlayGame\nwait 1\nshow"));
+		// A file from a version with a spell since removed, as many entries as there are spells.
+		File.WriteAllText(Data.GetDataPath(), File.ReadAllText(Data.GetDataPath()).Replace("Haste_Haste", "Removed_Spell"));
+		instance.SetValue(null, null);
+		Data.UnlockSpell("Haste_Haste");
+		Assert.True(Data.GetSpellUnlocked("Haste_Haste"));
 	}
 
 	[Fact]
