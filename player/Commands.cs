@@ -45,10 +45,14 @@ public static class Commands
 				foreach (string key in words.Skip(1)) Input.HoldForNextFrame((KeyCode)Enum.Parse(typeof(KeyCode), key, true));
 				Wait(FrameTime);
 				break;
-			case "click": Click(words[1], words.Skip(2).ToArray()); break;
+			case "click":
+				EventSystem.current.SetSelectedGameObject(null);
+				Click(words[1], words.Skip(2).ToArray());
+				break;
 			case "type": TypeInto(words[1], rest.Substring(words[1].Length).Trim()); break;
 			case "press":
 				GameObject pressed = Named(rest);
+				EventSystem.current.SetSelectedGameObject(null);
 				pressed.SendMessage("OnMouseDown");
 				pressed.SendMessage("OnMouseUp");
 				Wait(FrameTime);
@@ -154,7 +158,10 @@ public static class Commands
 		return System.Convert.ChangeType(word, type, Plain);
 	}
 
-	/// <summary>What the user types into field f of T: an InputField's text, a Toggle's isOn, a Slider's value.</summary>
+	/// <summary>
+	/// What the user types into field f of T: an InputField's text, a Toggle's isOn, a Slider's value.
+	/// The field stays selected, so the keys that follow type into it, until a click, press or drag.
+	/// </summary>
 	static void TypeInto(string target, string value)
 	{
 		int dot = target.LastIndexOf('.');
@@ -166,6 +173,7 @@ public static class Commands
 		else if (field is Toggle) ((Toggle)field).isOn = bool.Parse(value);
 		else if (field is Slider) ((Slider)field).value = Number(value);
 		else throw new ArgumentException(target + " is no InputField, Toggle or Slider");
+		EventSystem.current.SetSelectedGameObject(((Component)field).gameObject);
 	}
 
 	/// <summary>
@@ -177,6 +185,7 @@ public static class Commands
 		GameObject go = Named(name);
 		Component[] handlers = go.GetComponents<Component>().Where(h => h is IBeginDragHandler || h is IDragHandler || h is IEndDragHandler).ToArray();
 		if (handlers.Length == 0) throw new ArgumentException(name + " has no drag handler");
+		EventSystem.current.SetSelectedGameObject(null);
 		Vector3 from = Camera.main != null ? Camera.main.WorldToScreenPoint(go.transform.position) : go.transform.position;
 		var data = new PointerEventData(EventSystem.current) { position = new Vector2(from.x, from.y) };
 		go.SendMessage("OnMouseDown");

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using SFB;
 
@@ -93,7 +94,9 @@ public class UILevelBuilderPanel : MonoSingleton<UILevelBuilderPanel> {
 	#endregion
 
 	private void Update() {
-		if (Input.GetKey(KeyCode.LeftShift)) {
+		// Shift with a letter types a capital into a selected field; it is no shortcut then.
+		GameObject selected = EventSystem.current.currentSelectedGameObject;
+		if (Input.GetKey(KeyCode.LeftShift) && (selected == null || selected.GetComponent<InputField>() == null)) {
 			if (Input.GetKeyDown(KeyCode.S)) {
 				OnClickSaveButton();
 			}
@@ -141,8 +144,10 @@ public class UILevelBuilderPanel : MonoSingleton<UILevelBuilderPanel> {
 	}
 
 	public void OnClickSaveAsButton() {
-		savePath = StandaloneFileBrowser.SaveFilePanel("Save File", "F:/Documents/Development/Unity/Projects/Cube Rush/Assets/Resources/Levels", string.Empty, "json");
-		if (!string.IsNullOrEmpty(savePath)) {
+		string path = StandaloneFileBrowser.SaveFilePanel("Save File", "F:/Documents/Development/Unity/Projects/Cube Rush/Assets/Resources/Levels", string.Empty, "json");
+		// A cancelled dialog keeps the level's file.
+		if (!string.IsNullOrEmpty(path)) {
+			savePath = path;
 			GameController.instance.ExportLevel(savePath);
 		}
 	}
@@ -190,21 +195,24 @@ public class UILevelBuilderPanel : MonoSingleton<UILevelBuilderPanel> {
 	}
 
     public void OnEditTimeLimitField() {
-        // int.Parse throws on empty or non-numeric text, so these handlers expect whole-number
-        // input.
-        GameController.instance.currentLevel.TimeLimit = int.Parse(TimeLimitInputField.text);
+        // Text that is no whole number, such as an emptied field, keeps the last value.
+        int value;
+        if (int.TryParse(TimeLimitInputField.text, out value)) GameController.instance.currentLevel.TimeLimit = value;
     }
 
     public void OnEditOneStarField() {
-        GameController.instance.currentLevel.OneStarCubesRequired = int.Parse(OneStarInputField.text);
+        int value;
+        if (int.TryParse(OneStarInputField.text, out value)) GameController.instance.currentLevel.OneStarCubesRequired = value;
     }
 
     public void OnEditTwoStarField() {
-        GameController.instance.currentLevel.TwoStarCubesRequired = int.Parse(TwoStarInputField.text);
+        int value;
+        if (int.TryParse(TwoStarInputField.text, out value)) GameController.instance.currentLevel.TwoStarCubesRequired = value;
     }
 
     public void OnEditThreeStarField() {
-        GameController.instance.currentLevel.ThreeStarCubesRequired = int.Parse(ThreeStarInputField.text);
+        int value;
+        if (int.TryParse(ThreeStarInputField.text, out value)) GameController.instance.currentLevel.ThreeStarCubesRequired = value;
     }
 	
 	public void ShowAddBehaviourPanel() {

@@ -1,10 +1,18 @@
-// Stand-in for UnityEngine.EventSystems (Unity UI event system): the live EventSystem with its drag threshold, pointer data and the drag handler interfaces the player calls.
+// Stand-in for UnityEngine.EventSystems (Unity UI event system): the live EventSystem with its drag threshold and selected object, pointer data and the drag handler interfaces the player calls.
 namespace UnityEngine.EventSystems
 {
 	public class EventSystem : MonoBehaviour
 	{
 		/// <summary>Pixels a pointer must move before a drag begins.</summary>
 		public int pixelDragThreshold = 10;
+
+		/// <summary>The UI object the user last typed into; null once they click or touch elsewhere.</summary>
+		public GameObject currentSelectedGameObject { get; private set; }
+
+		public void SetSelectedGameObject(GameObject selected)
+		{
+			currentSelectedGameObject = selected;
+		}
 
 		/// <summary>The live, active EventSystem; null when there is none.</summary>
 		public static EventSystem current

@@ -90,9 +90,10 @@ public class EditorTests : GameTest
 		Assert.Equal("30", Builder.TimeLimitInputField.text);
 		Assert.Equal("8", Builder.ThreeStarInputField.text);
 		Assert.Equal("Cubes: 6 (2)", Builder.CurrentTotalCubes.text);
-		Run("type UILevelBuilderPanel.TimeLimitInputField 45\nclick UILevelBuilderPanel.OnEditTimeLimitField\ntype UILevelBuilderPanel.OneStarInputField 3\nclick UILevelBuilderPanel.OnEditOneStarField");
+		Run("type UILevelBuilderPanel.TimeLimitInputField 45\nkey LeftShift N\nclick UILevelBuilderPanel.OnEditTimeLimitField\ntype UILevelBuilderPanel.OneStarInputField 3\nclick UILevelBuilderPanel.OnEditOneStarField");
 		Assert.Equal(45, GameController.instance.currentLevel.TimeLimit);
 		Assert.Equal(3, GameController.instance.currentLevel.OneStarCubesRequired);
+		Assert.NotNull(Find<Spawner>());
 		Run("press Selector");
 		Edit("numberToSpawn", "10");
 		Assert.Equal("Cubes: 10 (4)", Builder.CurrentTotalCubes.text);
