@@ -45,7 +45,8 @@ public class Scaler : Behaviour, IReset {
 					}
 				}
 			} else {
-				timer += Time.deltaTime;
+				// Without pingPong the way back is a jump, so a repeat restarts from startScale.
+				timer = sData.pingPong ? timer + Time.deltaTime : sData.scaleTime;
 				if(timer >= sData.scaleTime) {
 					timer = sData.scaleTime;
 					shrinking = true;

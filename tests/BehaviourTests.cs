@@ -61,6 +61,17 @@ public class BehaviourTests : GameTest
 	}
 
 	[Fact]
+	public void ScalerThatRepeatsWithoutPingPongRestartsFromItsOwnScale()
+	{
+		Load("scaler");
+		((ScalerData)Find<Scaler>().data).pingPong = false;
+		Play();
+		Transform scaled = Find<Scaler>().transform;
+		Run("wait 1.6");
+		Assert.InRange(scaled.localScale.x, 0.9f, 1f);
+	}
+
+	[Fact]
 	public void SpawnerDropsCubesThatPadsSaveBurnAndChillWithTheirSounds()
 	{
 		Load("hazard");
