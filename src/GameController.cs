@@ -210,8 +210,8 @@ public class GameController : MonoSingleton<GameController>
 				EndLevel();
 			}
 
-			// Runs after the time check, so both can fire EndLevel in the same frame.
-			if(cubesAllAccounted)
+			// Runs only when the time check did not already end the level this frame.
+			else if(cubesAllAccounted)
 			{
 				EndLevel();
 			}

@@ -34,8 +34,9 @@ public abstract class MonoSingletonDontDestroy<T> : MonoBehaviour where T : Mono
 
     void Awake()
     {
-        // Any later copy destroys itself, so the first one persists across scenes.
-        if (_instance != null)
+        // Any later copy destroys itself, so the first one persists across scenes; the getter may
+        // already have found this one.
+        if (_instance != null && _instance != this)
         {
             Destroy(gameObject);
         }

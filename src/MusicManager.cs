@@ -9,7 +9,10 @@ using UnityEngine;
 public class MusicManager : MonoBehaviour
 {
     private const float transitionTime = 1.0f;
-    private float curTime;
+    /// <summary>
+    /// The music volume times transitionTime; the default track starts at full volume.
+    /// </summary>
+    private float curTime = transitionTime;
 
     public List<string> musicList = new List<string>();
     public string defaultTrack = "BoxCat_Games_-_02_-_Mt_Fox_Shop";
@@ -67,14 +70,12 @@ public class MusicManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Fades out over one second, swaps the clip, then fades back in over one second. It uses
-    /// unscaled time, so the fade still runs when timeScale is 0. Volume is clamped to 0..1, e.g.
-    /// 0.4 s into the fade-out gives 0.6.
+    /// Fades out from the current volume (one second from full), swaps the clip, then fades back in
+    /// over one second. It uses unscaled time, so the fade still runs when timeScale is 0. Volume is
+    /// clamped to 0..1, e.g. 0.4 s into a fade-out from full gives 0.6.
     /// </summary>
     IEnumerator TransitionTo(string newSong)
     {
-        curTime = transitionTime;
-
         while (curTime > 0)
         {
             curTime-=Time.unscaledDeltaTime;

@@ -141,8 +141,7 @@ public class UIHUD : MonoSingleton<UIHUD>
             // Adding 0.9 rounds up, so 4.2 seconds left shows 5 and 4.05 shows 4.
             int timer = (int)(GameController.instance.currentGameTime+0.9f);
 
-            // The text shows the previous frame's value, so it lags the timer by one frame.
-            TimerText.text = prevTime.ToString();
+            TimerText.text = timer.ToString();
 
             if (timer != prevTime)
             {

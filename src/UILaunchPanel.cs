@@ -171,7 +171,8 @@ public class UILaunchPanel : MonoSingleton<UILaunchPanel>
 
     public void OnClickBack()
     {
-        if (!fader.FadedIn)
+        // Back serves the credits and the stage select, which show only once this panel is hidden.
+        if (!fader.FadedOut)
         {
             return;
         }

@@ -56,7 +56,7 @@ public class UIStageSelectPanel : MonoSingleton<UIStageSelectPanel> {
         });
     }
 
-    // returns whether this panel is handling the back press
+    // returns whether this panel hid itself, so the caller shows its own panel again
     public bool GoBackOrHide()
     {
         if (InZoneView)

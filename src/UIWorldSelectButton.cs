@@ -37,8 +37,8 @@ public class UIWorldSelectButton : MonoBehaviour {
         WorldButton.interactable = !zone.Locked;
         if (zone.Locked)
         {
-            // Icons are set only for unlocked zones, and a locked zone keeps whatever icon state
-            // the reused button had before.
+            // Icons are shown only for unlocked zones, so a reused button hides its old one.
+            DisplayImage.gameObject.SetActive(false);
             starsRequiredText.text = "You need " + zone.RemainingStarsRequired + " more star" + (zone.RemainingStarsRequired > 1 ? "s" : string.Empty);
         } else
         {
