@@ -38,6 +38,9 @@ public static class Commands
 		string rest = line.Substring(words[0].Length).Trim();
 		try
 		{
+			// A click, press or drag lands off the field that typing selected.
+			if (words[0] == "click" || words[0] == "press" || words[0] == "drag")
+				EventSystem.current.SetSelectedGameObject(null);
 			switch (words[0])
 			{
 			case "wait": Wait(float.Parse(words[1], Plain)); break;
@@ -45,14 +48,10 @@ public static class Commands
 				foreach (string key in words.Skip(1)) Input.HoldForNextFrame((KeyCode)Enum.Parse(typeof(KeyCode), key, true));
 				Wait(FrameTime);
 				break;
-			case "click":
-				EventSystem.current.SetSelectedGameObject(null);
-				Click(words[1], words.Skip(2).ToArray());
-				break;
+			case "click": Click(words[1], words.Skip(2).ToArray()); break;
 			case "type": TypeInto(words[1], rest.Substring(words[1].Length).Trim()); break;
 			case "press":
 				GameObject pressed = Named(rest);
-				EventSystem.current.SetSelectedGameObject(null);
 				pressed.SendMessage("OnMouseDown");
 				pressed.SendMessage("OnMouseUp");
 				Wait(FrameTime);
@@ -185,7 +184,6 @@ public static class Commands
 		GameObject go = Named(name);
 		Component[] handlers = go.GetComponents<Component>().Where(h => h is IBeginDragHandler || h is IDragHandler || h is IEndDragHandler).ToArray();
 		if (handlers.Length == 0) throw new ArgumentException(name + " has no drag handler");
-		EventSystem.current.SetSelectedGameObject(null);
 		Vector3 from = Camera.main != null ? Camera.main.WorldToScreenPoint(go.transform.position) : go.transform.position;
 		var data = new PointerEventData(EventSystem.current) { position = new Vector2(from.x, from.y) };
 		go.SendMessage("OnMouseDown");

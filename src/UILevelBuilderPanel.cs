@@ -94,9 +94,12 @@ public class UILevelBuilderPanel : MonoSingleton<UILevelBuilderPanel> {
 	#endregion
 
 	private void Update() {
-		// Shift with a letter types a capital into a selected field; it is no shortcut then.
-		GameObject selected = EventSystem.current.currentSelectedGameObject;
-		if (Input.GetKey(KeyCode.LeftShift) && (selected == null || selected.GetComponent<InputField>() == null)) {
+		if (Input.GetKey(KeyCode.LeftShift)) {
+			// Shift with a letter types a capital into a selected field; it is no shortcut then.
+			GameObject selected = EventSystem.current.currentSelectedGameObject;
+			if (selected != null && selected.GetComponent<InputField>() != null) {
+				return;
+			}
 			if (Input.GetKeyDown(KeyCode.S)) {
 				OnClickSaveButton();
 			}
