@@ -46,7 +46,7 @@ public class GameController : MonoSingleton<GameController>
 	public int cubesScore;
 
 	public int cubesLost;
-	const int GEM_AWARD_CAP = 10;
+	const int CHEAT_GEM_AMOUNT = 10;
 	public int gemsWon;
 	/// <summary>
 	/// Every spawned cube ends as saved or lost; this is the difference still on the board.
@@ -183,13 +183,13 @@ public class GameController : MonoSingleton<GameController>
 		}
 		else if (Input.GetKeyDown (KeyCode.C))
 		{
-			Singleton<PlayerDataManager>.instance.AwardGems (GEM_AWARD_CAP);
-			MonoSingleton<UIStorePanel>.instance.RefreshStore (true, GEM_AWARD_CAP);
+			Singleton<PlayerDataManager>.instance.AwardGems (CHEAT_GEM_AMOUNT);
+			MonoSingleton<UIStorePanel>.instance.RefreshStore (true, CHEAT_GEM_AMOUNT);
 		}
 		else if (Input.GetKeyDown (KeyCode.V))
 		{
-			Singleton<PlayerDataManager>.instance.SpendGems (GEM_AWARD_CAP);
-			MonoSingleton<UIStorePanel>.instance.RefreshStore (true, -GEM_AWARD_CAP);
+			Singleton<PlayerDataManager>.instance.SpendGems (CHEAT_GEM_AMOUNT);
+			MonoSingleton<UIStorePanel>.instance.RefreshStore (true, -CHEAT_GEM_AMOUNT);
 		}
 		else if (Input.GetKeyDown (KeyCode.Z))
 		{
@@ -293,7 +293,7 @@ public class GameController : MonoSingleton<GameController>
 	/// The object list is filled once from Resources/Objects on the first call and cached for later
 	/// calls.
 	/// </summary>
-	public GameObject CreateRandomWorldObject(bool playerInteractable, bool reduceRandomnes, bool canFreeze)
+	public GameObject CreateRandomWorldObject(bool playerInteractable, bool reduceRandomness, bool canFreeze)
     {
 
         if (ObjectList.Count == 0)
@@ -312,7 +312,7 @@ public class GameController : MonoSingleton<GameController>
         }
 
         GameObject newObject;
-		if (reduceRandomnes) {
+		if (reduceRandomness) {
 			newObject = CreateWorldObject (ReducedObjectList [Random.Range (0, ReducedObjectList.Count)]);
 		} else {
 			newObject = CreateWorldObject (ObjectList [Random.Range (0, ObjectList.Count)]);
@@ -322,7 +322,7 @@ public class GameController : MonoSingleton<GameController>
         
 		wObjectController.data.xPosition = Random.Range(-RAND_X_DIST , RAND_X_DIST);
         wObjectController.data.yPosition = Random.Range(-RAND_Y_DIST , RAND_Y_DIST);
-		if (!reduceRandomnes) {
+		if (!reduceRandomness) {
 			wObjectController.data.xScale = Random.Range (RAND_SCALE_MIN_NORMAL, RAND_SCALE_MAX_NORMAL);
 			wObjectController.data.yScale = Random.Range (RAND_SCALE_MIN_NORMAL, RAND_SCALE_MAX_NORMAL);
 			wObjectController.data.zScale = 1.0f;
@@ -592,8 +592,8 @@ public class GameController : MonoSingleton<GameController>
 		int cubeResult = Mathf.Min(cubesSaved, cubesTotalToSpawn) - prevCubesSaved;
 
 		if (cubeResult > cubeSaveGemEarningRatio) {
-			int randondDevFactor = (int)(cubeResult / cubeSaveGemEarningRatio);
-			gemsWon = UnityEngine.Random.Range (randondDevFactor, randondDevFactor + 3);
+			int randomDevFactor = (int)(cubeResult / cubeSaveGemEarningRatio);
+			gemsWon = UnityEngine.Random.Range (randomDevFactor, randomDevFactor + 3);
 		} 
 		// Gems are never fewer than the stars won.
 		gemsWon = Mathf.Max (gemsWon, starsWon);
@@ -619,12 +619,12 @@ public class GameController : MonoSingleton<GameController>
 	{
 		currentLevel = new Level();
 
-		foreach (var wOS in WorldObjectParent.GetComponentsInChildren<WorldObjectController>())
+		foreach (var wOC in WorldObjectParent.GetComponentsInChildren<WorldObjectController>())
 		{
 			// The DESTROY_KEY name marks objects whose Destroy has not taken effect yet.
 			// ImportLevel skips spawners marked this way when totalling cubes.
-			wOS.gameObject.name = GameController.DESTROY_KEY;
-			Destroy (wOS.gameObject);
+			wOC.gameObject.name = GameController.DESTROY_KEY;
+			Destroy (wOC.gameObject);
 		}
 		foreach (var cube in CubeParent.GetComponentsInChildren<MonoPoolable>())
 		{

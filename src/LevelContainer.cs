@@ -45,10 +45,10 @@ public class LevelContainer
     /// </summary>
     public void LoadAssociatedLevel()
     {
-        TextAsset xml = Resources.Load(Resource) as TextAsset;
+        TextAsset levelAsset = Resources.Load(Resource) as TextAsset;
         try
         {
-            using (TextReader reader = new StringReader(xml.text))
+            using (TextReader reader = new StringReader(levelAsset.text))
             {
                 Newtonsoft.Json.JsonSerializer serializer = new Newtonsoft.Json.JsonSerializer();
                 serializer.TypeNameHandling = Newtonsoft.Json.TypeNameHandling.All;

@@ -21,23 +21,23 @@ public class LevelContainerLoader : Singleton<LevelContainerLoader>
         if (Levels.Count > 0) return;
 
         LevelContainerCollection coll = LevelContainerCollection.LoadFromPath("XML/Levels");
-        foreach(LevelContainer sp in coll.Levels)
+        foreach(LevelContainer level in coll.Levels)
         {
             // A duplicate World/Stage pair throws here, because the ID is the key.
-            Levels.Add(sp.ID, sp);
-            sp.LoadAssociatedLevel();
+            Levels.Add(level.ID, level);
+            level.LoadAssociatedLevel();
             if(GameController.instance.setStarRequirementByStageWorld)
-                sp.CalculateStarRequirementBasedOnWorldStage();
+                level.CalculateStarRequirementBasedOnWorldStage();
 
             // This runs after the computed requirement, so unlock-all always wins.
             if (GameController.instance.unlockAllLevels)
-                sp.StarsRequired = 0;
+                level.StarsRequired = 0;
         }
     }
 
-    public bool HasNextLevel(int currentWorld, int currentSage)
+    public bool HasNextLevel(int currentWorld, int currentStage)
     {
-        return GetNextLevel(currentWorld, currentSage) != null;
+        return GetNextLevel(currentWorld, currentStage) != null;
     }
     /// <summary>
     /// Looks for stage+1 in the same world first, then stage 1 of the next world. Returns null when

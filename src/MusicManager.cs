@@ -24,7 +24,7 @@ public class MusicManager : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        GameController.StartSpawnEvent += GameController_StartGame;
+        GameController.StartSpawnEvent += GameController_StartSpawnEvent;
         GameController.EndGame += GameController_EndGame;
         GameController.CancelGame += GameController_EndGame;
     }
@@ -37,7 +37,7 @@ public class MusicManager : MonoBehaviour
 
     private void OnDestroy()
     {
-        GameController.StartSpawnEvent -= GameController_StartGame;
+        GameController.StartSpawnEvent -= GameController_StartSpawnEvent;
         GameController.EndGame -= GameController_EndGame;
         GameController.CancelGame -= GameController_EndGame;
     }
@@ -54,7 +54,7 @@ public class MusicManager : MonoBehaviour
   
     }
 
-    void GameController_StartGame()
+    void GameController_StartSpawnEvent()
     {
         // With an empty list, the current track keeps playing.
         if (musicList.Count > 0)

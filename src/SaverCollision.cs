@@ -15,10 +15,10 @@ public class SaverCollision : MonoBehaviour,IOverwriteCollisionSound {
 				col.collider.enabled = false;
 				col.rigidbody.velocity = Vector3.zero;
 				GameObject newParticle = MonoSingleton<ObjectPool>.instance.Borrow("Components/SaveParticleSystem",this.gameObject.transform);
-				Vector3 toBeAdded = col.transform.position;
+				Vector3 particlePosition = col.transform.position;
 				// The particles are placed 0.25 units below the cube's centre.
-				toBeAdded.y -= 0.25f;
-				newParticle.transform.position = toBeAdded;
+				particlePosition.y -= 0.25f;
+				newParticle.transform.position = particlePosition;
 				ParticleSystem.MainModule par = newParticle.GetComponent<ParticleSystem>().main;
 				par.startColor = cube.GetComponent<ColourSetter>().randCol;
 				// The particle object goes back to the pool after 1 second.

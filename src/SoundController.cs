@@ -188,8 +188,8 @@ public class SoundController : MonoSingleton<SoundController>
 
                 if (canLaunch)
                 {
-                    GameObject clip = ObjectPool.instance.Borrow("Audio/Objects/SFX", transform);
-                    AudioSource source = clip.GetComponent<AudioSource>();
+                    GameObject sfxObject = ObjectPool.instance.Borrow("Audio/Objects/SFX", transform);
+                    AudioSource source = sfxObject.GetComponent<AudioSource>();
 
                     source.clip = sfx.Clip;
                     source.volume = sfx.Volume;

@@ -17,15 +17,14 @@ public abstract class SpellBase : MonoBehaviour {
 	public Spell spell { get; private set; }
 	
 	/// <summary>
-	/// The percentage of time remaining on the spell
+	/// The fraction of the spell's time that has passed
 	/// </summary>
-	public float percentRemaining {
+	public float percentElapsed {
 		get {
 			if (spell == null) {
 				return 1f;
 			}
-			// This is the fraction elapsed, not remaining: 0 at cast, 1 at expiry; with no spell
-			// cast it returns 1.
+			// 0 at cast, 1 at expiry; with no spell cast it returns 1.
 			return ((spell.Duration - timeRemaining) / spell.Duration);
 		}
 	}

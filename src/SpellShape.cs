@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class SpellShape : SpellBase {
     float timer = 0f;
     int numToSpawn = 15;
-    float frequency = 0.33f;
+    float spawnInterval = 0.33f;
 
     public override void OnCastSpell()
     {
@@ -28,7 +28,7 @@ public class SpellShape : SpellBase {
             // casting.
             if (timer <= 0)
             {
-                timer = frequency;
+                timer = spawnInterval;
                 numToSpawn--;
                 GameObject g = MonoSingleton<GameController>.instance.CreateRandomWorldObject(false, false, false);
                 WorldObjectScaler wOS = g.AddComponent<WorldObjectScaler>();

@@ -30,20 +30,20 @@ public class StoreItemLoader : Singleton<StoreItemLoader>
     // Use this for initialization
     public StoreItemLoader()
     {
-        LoadSpells();
+        LoadStoreItems();
     }
 
     /// <summary>
-    /// Despite its name, this loads store items from XML/StoreItems.
+    /// Loads the store items from XML/StoreItems.
     /// </summary>
-    void LoadSpells()
+    void LoadStoreItems()
     {
         if (StoreItems.Count > 0) return;
         StoreItemCollection coll = StoreItemCollection.LoadFromPath("XML/StoreItems");
 
-        foreach(StoreItem sp in coll.StoreItems)
+        foreach(StoreItem item in coll.StoreItems)
         {
-            StoreItems.Add(sp.ID, sp);
+            StoreItems.Add(item.ID, item);
         }
     }
 }

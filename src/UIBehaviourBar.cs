@@ -29,20 +29,20 @@ public class UIBehaviourBar : MonoBehaviour {
         WorldObjectSelector.WorldObjectDeSelected -= WorldObjectSelector_WorldObjectDeSelected;   
     }
 
-    private void WorldObjectSelector_WorldObjectSelected(GameObject gameObject)
+    private void WorldObjectSelector_WorldObjectSelected(GameObject worldObject)
     {
 
         // Selecting the same object again leaves the existing panels in place.
-        if (selectedObject == gameObject)
+        if (selectedObject == worldObject)
         {
             return;
         }
 
-        selectedObject = gameObject;
+        selectedObject = worldObject;
         RefreshUI();
     }
 
-    private void WorldObjectSelector_WorldObjectDeSelected(GameObject gameObject)
+    private void WorldObjectSelector_WorldObjectDeSelected(GameObject worldObject)
     {
         
     }

@@ -18,7 +18,7 @@ public class UIBehaviourDataContainerPanel : MonoBehaviour
 
     private FieldInfo fieldInfo;
     private BehaviourData data;
-    private Type passedType;
+    private Type elementType;
     private List<GameObject> behaviourDataPanels = new List<GameObject>();
 
     private void Awake()
@@ -35,8 +35,8 @@ public class UIBehaviourDataContainerPanel : MonoBehaviour
 
         // The field must hold a generic list; its first type argument is the element type that Add
         // creates, so that type needs a public parameterless constructor.
-        passedType = fieldInfo.GetValue(data).GetType().GetGenericArguments()[0];
-        Debug.Log(passedType.ToString());
+        elementType = fieldInfo.GetValue(data).GetType().GetGenericArguments()[0];
+        Debug.Log(elementType.ToString());
 
         RefreshPanel();
     }
@@ -47,7 +47,7 @@ public class UIBehaviourDataContainerPanel : MonoBehaviour
         // Read the field fresh each time so edits go to the list currently stored on the data
         // object.
         var l = (IList)fieldInfo.GetValue(data);
-        l.Add(Activator.CreateInstance(passedType));
+        l.Add(Activator.CreateInstance(elementType));
         RefreshPanel();
     }
 

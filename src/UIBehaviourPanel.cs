@@ -45,10 +45,10 @@ public class UIBehaviourPanel : MonoBehaviour {
                     go.GetComponent<UIBehaviourDataContainerPanel>().Init(fields[i], behaviour.data);
                     go.SetActive(true);
 
-                    float bodSizeY = go.GetComponent<RectTransform>().sizeDelta.y;
-                    float bodXPos = go.transform.GetComponent<RectTransform>().anchoredPosition.x;
-                    go.transform.GetComponent<RectTransform>().anchoredPosition = new Vector2(bodXPos, currentY);
-                    currentY -= (bodSizeY + panelGap);
+                    float containerSizeY = go.GetComponent<RectTransform>().sizeDelta.y;
+                    float containerXPos = go.transform.GetComponent<RectTransform>().anchoredPosition.x;
+                    go.transform.GetComponent<RectTransform>().anchoredPosition = new Vector2(containerXPos, currentY);
+                    currentY -= (containerSizeY + panelGap);
                     break;
 
                 // These cases fall through to default and share the plain input field.

@@ -54,29 +54,29 @@ public class UICountDownPanel : MonoSingleton<UICountDownPanel>
         curTime -= Time.deltaTime;
         if (curTime > 0)
         {
-            var jsText = (int)(curTime+0.9999f);
-            if (curVal != jsText)
+            var shownSeconds = (int)(curTime+0.9999f);
+            if (curVal != shownSeconds)
             {
                 SoundController.instance.PlaySFX("Countdown");
-                curVal = jsText;
+                curVal = shownSeconds;
             }
 
-            countdownText.text = jsText.ToString();
-            var startCol = startColour;
+            countdownText.text = shownSeconds.ToString();
+            var colour = startColour;
 
             // First half lerps start to middle, second half middle to end; at curTime equal to
             // halfTime both give the middle colour.
             if (curTime > halfTime)
             {
                 var time = curTime - halfTime;
-                startCol = Color.Lerp(startColour, middleColour, (halfTime - time) / halfTime);
+                colour = Color.Lerp(startColour, middleColour, (halfTime - time) / halfTime);
             }
             else
             {
-                startCol = Color.Lerp(middleColour, endColour, (halfTime - curTime) / halfTime);
+                colour = Color.Lerp(middleColour, endColour, (halfTime - curTime) / halfTime);
             }
 
-            countdownText.color = startCol;
+            countdownText.color = colour;
         }
         else
         {

@@ -57,8 +57,8 @@ public class UISpellButton : MonoBehaviour
     {
         if (spellObject != null)
         {
-            // Fills the overlay as the active spell's remaining percentage drops.
-            overlayIcon.fillAmount = 1f - spellObject.percentRemaining;
+            // The overlay's fill follows the active spell's remaining time.
+            overlayIcon.fillAmount = 1f - spellObject.percentElapsed;
         }
     }
 

@@ -16,8 +16,8 @@ public class UISpellEffectPanel : MonoBehaviour
     private UIPulse textPulse;
     private UITypewriterText textTypewriter;
     private UIMover slowUpDown;
-    private UIMover hastLeftIn;
-    private UIMover hastRightOut;
+    private UIMover hasteLeftIn;
+    private UIMover hasteRightOut;
     private UIMover unmoveLeft;
     private UIMover unmoveRight;
     public UIColourPulse colourPulse;
@@ -35,8 +35,8 @@ public class UISpellEffectPanel : MonoBehaviour
         if(movers.Length >= 5)
         {
             slowUpDown = movers[0];
-            hastLeftIn = movers[1];
-            hastRightOut = movers[2];
+            hasteLeftIn = movers[1];
+            hasteRightOut = movers[2];
             unmoveLeft = movers[3];
             unmoveRight = movers[4];
         }
@@ -90,11 +90,11 @@ public class UISpellEffectPanel : MonoBehaviour
                 }));
                 break;
             case SpellType.Haste:
-                hastLeftIn.MoveIn(new Action(()=>
+                hasteLeftIn.MoveIn(new Action(()=>
                 {
                     WaitAndAction(1f, new Action(() =>
                     {
-                        hastRightOut.MoveOut(new Action(()=>
+                        hasteRightOut.MoveOut(new Action(()=>
                         {
                             spellText.gameObject.SetActive(false);
                         }));

@@ -16,7 +16,7 @@ public class UIStageSelectPanel : MonoSingleton<UIStageSelectPanel> {
     const int MAX_STAGES = 20;
     private List<UIWorldSelectButton> ButtonObjects = new List<UIWorldSelectButton>();
     
-    private const float FLIP_GAP_CONST = 3f;
+    private const float FLIP_GAP_DIVISOR = 3f;
     float buttonWidth = 400f;
 
     Zone lastZone;
@@ -123,7 +123,7 @@ public class UIStageSelectPanel : MonoSingleton<UIStageSelectPanel> {
                 newButton.flipper.DoFlip(delay, true, false);
                 // Dividing by 3 makes each flip start a third of a flip time after the previous
                 // one, so flips overlap in a cascade.
-                delay += (newButton.flipper.FlipTime / FLIP_GAP_CONST);
+                delay += (newButton.flipper.FlipTime / FLIP_GAP_DIVISOR);
 
                 j++;
             }
@@ -172,7 +172,7 @@ public class UIStageSelectPanel : MonoSingleton<UIStageSelectPanel> {
             if (Mathf.Abs(contentTransform.anchoredPosition.x) < newButton.GetComponent<RectTransform>().anchoredPosition.x + buttonWidth / 2f)
             {
                 newButton.flipper.DoFlip(delay, true, false);
-                delay += (newButton.flipper.FlipTime / FLIP_GAP_CONST);
+                delay += (newButton.flipper.FlipTime / FLIP_GAP_DIVISOR);
             }
             else
             {

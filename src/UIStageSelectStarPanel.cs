@@ -8,7 +8,7 @@ public class UIStageSelectStarPanel : MonoBehaviour {
     /// Each star covers a third of the score, so 0.5 gives a full first star, a half-full second
     /// star, and an empty third star.
     /// </summary>
-    const float PointThreeThree = 0.33f;
+    const float SCORE_PER_STAR = 0.33f;
     bool initialised = false;
 
     UnityEngine.UI.Image[] fillImages = new Image[3];
@@ -50,9 +50,9 @@ public class UIStageSelectStarPanel : MonoBehaviour {
     {
         Init();
 
-        fillImages[0].fillAmount = Mathf.Clamp(score / PointThreeThree, 0f, 1f);
-        fillImages[1].fillAmount = Mathf.Clamp((score - PointThreeThree) / PointThreeThree, 0f, 1f);
-        fillImages[2].fillAmount = Mathf.Clamp((score - 0.66f) / PointThreeThree, 0f, 1f);
+        fillImages[0].fillAmount = Mathf.Clamp(score / SCORE_PER_STAR, 0f, 1f);
+        fillImages[1].fillAmount = Mathf.Clamp((score - SCORE_PER_STAR) / SCORE_PER_STAR, 0f, 1f);
+        fillImages[2].fillAmount = Mathf.Clamp((score - 0.66f) / SCORE_PER_STAR, 0f, 1f);
     }
 
     public void SetScore(int num)

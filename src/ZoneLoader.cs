@@ -20,12 +20,12 @@ public class ZoneLoader : Singleton<ZoneLoader> {
         LevelContainerLoader.instance.Levels.Values.CopyTo(Levels, 0);
 
         ZoneCollection coll = ZoneCollection.LoadFromPath("XML/Zones");
-        foreach (Zone sp in coll.Zones)
+        foreach (Zone zone in coll.Zones)
         {
             // The zone ID is world plus name, so two zones may share a world as long as their
             // names differ.
-            Zones.Add(sp.ID, sp);
-            sp.ApplyLevelData(Levels);
+            Zones.Add(zone.ID, zone);
+            zone.ApplyLevelData(Levels);
         }
     }
 
