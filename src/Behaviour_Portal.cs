@@ -131,13 +131,13 @@ public class Portal : Behaviour, IReactToUIEditor {
 		// Clearing first keeps the list at exactly two gizmos, one for each ring.
 		ClearPortalGizmos ();
 
-		GameObject gizmo = GameObject.Instantiate (GizmoPrefab) as GameObject;
+		GameObject gizmo = GameObject.Instantiate (GizmoPrefab);
 		gizmo.transform.SetParent (MonoSingleton<GameController>.instance.GizmoParent.transform);
 		gizmo.GetComponent<GizmoPortalPoint> ().linkedPortal = this;
 		gizmo.GetComponent<GizmoPortalPoint> ().linkedToOut = false;
 		portalGizmos.Add (gizmo);
 
-		gizmo = GameObject.Instantiate (GizmoPrefab) as GameObject;
+		gizmo = GameObject.Instantiate (GizmoPrefab);
 		gizmo.transform.SetParent (MonoSingleton<GameController>.instance.GizmoParent.transform);
 		gizmo.GetComponent<GizmoPortalPoint> ().linkedPortal = this;
 		gizmo.GetComponent<GizmoPortalPoint> ().linkedToOut = true;

@@ -20,7 +20,7 @@ public class Spawner : Behaviour, IReactToUIEditor, IIgnoreSpellMove {
 		GameController.CancelGame += GameController_EndGame;
 		data = new SpawnerData ();
 
-		SpawnLocation = Instantiate (Resources.Load<GameObject>("Components/SpawnLights"), this.transform) as GameObject;
+		SpawnLocation = Instantiate (Resources.Load<GameObject>("Components/SpawnLights"), this.transform);
 		SpawnLocation.SetActive (false);
 	}
 
@@ -69,7 +69,7 @@ public class Spawner : Behaviour, IReactToUIEditor, IIgnoreSpellMove {
 	public void SpawnAdditionalCubes(float percent = 0.2f) {
 		ShowSpawner ();
 		// Adds at least one cube; 50 at 0.2 gives 10, 3 at 0.2 gives 1.
-		int toSpawn = Mathf.Max (1, (int)((float)numberToSpawn * percent));
+		int toSpawn = Mathf.Max (1, (int)(numberToSpawn * percent));
 		cubesRemaining += toSpawn;
 		MonoSingleton<GameController>.instance.cubesBonusToSpawn += toSpawn;
 		// A new repeat starts only if none is running, so bonus cubes never double the spawn rate.

@@ -6,7 +6,7 @@ public class Wind : Behaviour, IReactToUIEditor {
 	void Awake() {
 		data = new WindData ();
 		// The wind zone is a child, so its offsets are local to this piece.
-		GameObject wind = Instantiate (Resources.Load<GameObject>("Components/WindZone"), this.transform) as GameObject;
+		GameObject wind = Instantiate (Resources.Load<GameObject>("Components/WindZone"), this.transform);
 		windPhysics = wind.GetComponent<WindPhysics> ();
 		// The wind collider starts off so the zone only pushes during play.
 		GameController_EndGame ();

@@ -119,8 +119,7 @@ public class CubeController : MonoPoolable {
 		float _time = time;
 		while (_time > 0) {
 			_time -= Time.deltaTime;
-			Vector3 newScale = Vector3.Lerp (defaultScale, Vector3.zero, (time - _time) / time);
-			transform.localScale = newScale;
+			transform.localScale = Vector3.Lerp (defaultScale, Vector3.zero, (time - _time) / time);
 			yield return new WaitForEndOfFrame ();
 		}
 	}

@@ -51,8 +51,8 @@ public class Level
             {
                 if (behaviourData is SpawnerData)
                 {
-                    SpawnerData spawnerData = (behaviourData as SpawnerData);
-                    ret += (behaviourData as SpawnerData).numberToSpawn;
+                    SpawnerData spawnerData = behaviourData as SpawnerData;
+                    ret += spawnerData.numberToSpawn;
                 }
             }
         }
@@ -79,7 +79,7 @@ public class Level
             {
                 if (behaviourData is SpawnerData)
                 {
-                    var sd = (behaviourData as SpawnerData);
+                    var sd = behaviourData as SpawnerData;
 
                     int bonusEst = 0;
                     // Casts truncate each term, so 10 spawned at 25% pyramids adds 2, not 2.5.

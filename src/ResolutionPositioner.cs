@@ -34,6 +34,6 @@ public class ResolutionPositioner : MonoBehaviour {
 
 	private float GetCurAspect() {
 		// Uses the display's resolution, not the game window's size.
-		return (float)Screen.currentResolution.width / (float)Screen.currentResolution.height;
+		return (float)Screen.currentResolution.width / Screen.currentResolution.height;
 	}
 }

@@ -17,7 +17,7 @@ public class SFXCollection {
 	public static SFXCollection LoadFromPath(string path)
 	{
 		// read text file
-		TextAsset text = (Resources.Load(path) as TextAsset);
+		TextAsset text = Resources.Load(path) as TextAsset;
 		
 		using(TextReader reader = new StringReader(text.text))
 		{

@@ -118,8 +118,7 @@ public class SoundController : MonoSingleton<SoundController>
     { 
         if (music == null)
         {
-            GameObject tmp = Instantiate(MusicPrefab, transform);
-            music = tmp.GetComponent<AudioSource>();
+            music = Instantiate(MusicPrefab, transform).GetComponent<AudioSource>();
         }
 
         music.clip = Resources.Load<AudioClip>("Audio/Music/" + audioName);

@@ -29,7 +29,7 @@ public class UIAddBehaviourPanel : MonoBehaviour
             behaviorList.Add(behaviorType.FullName);
         }
 
-        float buttonSizeY = AddBehaviourButton.GetComponent<RectTransform>().sizeDelta.y; ;
+        float buttonSizeY = AddBehaviourButton.GetComponent<RectTransform>().sizeDelta.y;
 
         for (int i = 0; i < behaviorList.Count; i++)
         {
@@ -49,7 +49,7 @@ public class UIAddBehaviourPanel : MonoBehaviour
 
             // Each button sits one height below the previous, with the first 1.1 heights down. For
             // example, a height of 30 places button 0 at y -48 (3 + 15 + 30) and button 1 at -78.
-            float y = buttonSizeY * 0.1f + buttonSizeY * ((float)i + 0.5f) + buttonSizeY;
+            float y = buttonSizeY * 0.1f + buttonSizeY * (i + 0.5f) + buttonSizeY;
 
             button.transform.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, - y);
         }

@@ -29,7 +29,7 @@ public class UIBehaviourDataContainerPanel : MonoBehaviour
 
     public void Init(FieldInfo fieldInfo, BehaviourData data)
     {
-        titleText.text = fieldInfo.Name.ToString();
+        titleText.text = fieldInfo.Name;
         this.fieldInfo = fieldInfo;
         this.data = data;
 
@@ -77,7 +77,7 @@ public class UIBehaviourDataContainerPanel : MonoBehaviour
         var l = (IList)fieldInfo.GetValue(data);
         for (int i = 0; i < l.Count; i++)
         {
-            var goPanel = Instantiate(BaseBehaviourDataPanel) as GameObject;
+            var goPanel = Instantiate(BaseBehaviourDataPanel);
             goPanel.transform.SetParent(transform, false);
             goPanel.GetComponent<UIBehaviourDataPanel>().Init(l[i]);
             goPanel.SetActive(true);

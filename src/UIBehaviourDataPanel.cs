@@ -20,7 +20,7 @@ public class UIBehaviourDataPanel : MonoBehaviour
         var infos = dataObject.GetType().GetFields();
         for (int i = 0; i < infos.Length; i++)
         {
-            var goPanel = Instantiate(EditInputFieldPanel) as GameObject;
+            var goPanel = Instantiate(EditInputFieldPanel);
             goPanel.transform.SetParent(transform, false);
             goPanel.GetComponent<UIInputField>().Init(infos[i], dataObject);
             goPanel.SetActive(true);

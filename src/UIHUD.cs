@@ -62,7 +62,7 @@ public class UIHUD : MonoSingleton<UIHUD>
         {
             // Each clone of the hidden template goes under the same parent, one per spell, in load
             // order.
-            var goSpell = Instantiate(SpellObjectBase, SpellObjectBase.transform.parent, true) as GameObject;
+            var goSpell = Instantiate(SpellObjectBase, SpellObjectBase.transform.parent, true);
             var spellButton = goSpell.GetComponent<UISpellButton>();
             spellButton.Init(spell);
             spellButtons.Add(spellButton);

@@ -282,7 +282,7 @@ public class UILevelBuilderPanel : MonoSingleton<UILevelBuilderPanel> {
 
                     // Pyramids count once and spheres twice; 50 spawns at 20% pyramid and 10%
                     // sphere give 10 + 10 = 20.
-                    total += (int)((float)spawnData.numberToSpawn * (spawnData.pyramidPercent / 100f));
+                    total += (int)(spawnData.numberToSpawn * (spawnData.pyramidPercent / 100f));
 
                     total += (int)(spawnData.numberToSpawn * 2 * (spawnData.spherePercent / 100f));
 

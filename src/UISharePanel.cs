@@ -27,9 +27,8 @@ public class UISharePanel :MonoBehaviour
 
     string GenerateShareMessage()
     {
-        string message = "I rescued " + GameController.instance.cubesSaved + " out of " + GameController.instance.currentLevel.ThreeStarCubesRequired + " cubes on Level "
+        return "I rescued " + GameController.instance.cubesSaved + " out of " + GameController.instance.currentLevel.ThreeStarCubesRequired + " cubes on Level "
             + GameController.instance.World + ":" + GameController.instance.Level + " of Cube Rush";
-        return message;
     }
 
     public void OnClickTwitter()

@@ -43,7 +43,7 @@ public class UIStageSelectStarPanel : MonoBehaviour {
     public void SetScore(int num, int max)
     {
         // If max is 0, the division gives NaN or infinity instead of throwing.
-        SetScore(((float)num / (float)max));
+        SetScore((float)num / max);
     }
 
     public void SetScore(float score = 0f)

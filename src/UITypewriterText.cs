@@ -33,7 +33,7 @@ public class UITypewriterText : MonoBehaviour
 		timer = 0f;
 		// Max avoids dividing by zero on empty text; 1 second over 20 letters gives 0.05 seconds
 		// each.
-		timeBetweenLetters = timeToDisplayText / (float)Mathf.Max(1, cachedText.Length);
+		timeBetweenLetters = timeToDisplayText / Mathf.Max(1, cachedText.Length);
 		StartCoroutine(DoTypewriterText());
 	}
 
