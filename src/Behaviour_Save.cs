@@ -7,7 +7,7 @@ public class Saver : Behaviour, IOverwriteMaterial, IIgnoreSpellMove {
 		// Only direct children tagged ObjectChild get the collision handler; deeper descendants
 		// are not visited.
 		foreach (Transform child in transform) {
-			if (child.tag == "ObjectChild") {
+			if (child.tag == GameDefinitions.OBJECT_CHILD_TAG) {
 				if(child.gameObject.GetComponent<SaverCollision>() == null) {
 					child.gameObject.AddComponent<SaverCollision> ();
 				}
@@ -17,7 +17,7 @@ public class Saver : Behaviour, IOverwriteMaterial, IIgnoreSpellMove {
 
 	void OnDestroy() {
 		foreach (Transform child in transform) {
-			if (child.tag == "ObjectChild") {
+			if (child.tag == GameDefinitions.OBJECT_CHILD_TAG) {
 				SaverCollision sc = child.gameObject.GetComponent<SaverCollision> ();
 				if (sc != null) {
 					Destroy (sc);

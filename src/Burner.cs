@@ -11,7 +11,7 @@ public class Burner : Behaviour, IOverwriteMaterial
         data = new BurnerData();
         foreach(Transform child in transform)
         {
-            if (child.tag == "ObjectChild" && child.gameObject.GetComponent<BurnerCollision>() == null)
+            if (child.tag == GameDefinitions.OBJECT_CHILD_TAG && child.gameObject.GetComponent<BurnerCollision>() == null)
             {
                 child.gameObject.AddComponent<BurnerCollision>();
             }
@@ -22,7 +22,7 @@ public class Burner : Behaviour, IOverwriteMaterial
     {
         foreach (Transform child in transform)
         {
-            if (child.tag == "ObjectChild")
+            if (child.tag == GameDefinitions.OBJECT_CHILD_TAG)
             {
                 BurnerCollision collider = child.gameObject.GetComponent<BurnerCollision>();
                 if (collider != null)

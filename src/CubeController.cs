@@ -68,7 +68,7 @@ public class CubeController : MonoPoolable {
 
 	void OnCollisionEnter(Collision col) {
 		if (!displayMode) {
-			if (col.gameObject.tag == "Cube") {
+			if (col.gameObject.tag == GameDefinitions.CUBE_TAG) {
 				MonoSingleton<SoundController>.instance.PlaySFX ("Cube");
 			}
 		}

@@ -7,5 +7,5 @@ internal class CubePortalData
 	/// </summary>
 	public const float MAX_GRAV_DURATION = 0.25f;
 	public CubeController cubeControl;
-	public float gravityDuration = 0.25f;
+	public float gravityDuration = MAX_GRAV_DURATION;
 }

@@ -11,7 +11,7 @@ public class Freezer : Behaviour, IOverwriteMaterial
         data = new FreezerData();
         foreach (Transform child in transform)
         {
-            if (child.tag == "ObjectChild" && child.gameObject.GetComponent<FreezerCollision>() == null)
+            if (child.tag == GameDefinitions.OBJECT_CHILD_TAG && child.gameObject.GetComponent<FreezerCollision>() == null)
             {
                 child.gameObject.AddComponent<FreezerCollision>();
             }
@@ -22,7 +22,7 @@ public class Freezer : Behaviour, IOverwriteMaterial
     {
         foreach (Transform child in transform)
         {
-            if (child.tag == "ObjectChild")
+            if (child.tag == GameDefinitions.OBJECT_CHILD_TAG)
             {
                 FreezerCollision collider = child.gameObject.GetComponent<FreezerCollision>();
                 if (collider != null)

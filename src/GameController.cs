@@ -298,7 +298,7 @@ public class GameController : MonoSingleton<GameController>
 
         if (ObjectList.Count == 0)
         {
-            GameObject[] objects = Resources.LoadAll<GameObject>("Objects");
+            GameObject[] objects = Resources.LoadAll<GameObject>(GameDefinitions.OBJECTS_LOCATION);
             foreach (GameObject obj in objects)
             {
                 ObjectList.Add(obj.name);

@@ -31,7 +31,7 @@ public class PortalIn : MonoBehaviour {
 	private void OnTriggerEnter(Collider col) {
 		// The key check stops a cube that re-enters while still tracked from being added twice,
 		// which would make Add throw.
-		if (col.tag == "Cube" && !portalData.ContainsKey(col.gameObject)) {
+		if (col.tag == GameDefinitions.CUBE_TAG && !portalData.ContainsKey(col.gameObject)) {
 			// Start to be manhandled...
 			CubePortalData data = new CubePortalData();
 			data.cubeControl = col.GetComponent<CubeController>();
@@ -41,7 +41,7 @@ public class PortalIn : MonoBehaviour {
 	}
 
 	private void OnTriggerExit(Collider col) {
-		if (col.tag == "Cube" && portalData.ContainsKey(col.gameObject)) {
+		if (col.tag == GameDefinitions.CUBE_TAG && portalData.ContainsKey(col.gameObject)) {
 			portalData[col.gameObject].cubeControl.rig.useGravity = true;
 			portalData.Remove(col.gameObject);
 		}
@@ -68,7 +68,7 @@ public class PortalIn : MonoBehaviour {
 					entry.Value.gravityDuration += Time.deltaTime;
 					// The pull ramps up for 0.25 s at most, so acceleration grows from 40 to 40 +
 					// 160 * 0.25 = 80 per second, below GRAVITY_MAX.
-					entry.Value.gravityDuration = Mathf.Min(0.25f, entry.Value.gravityDuration);
+					entry.Value.gravityDuration = Mathf.Min(CubePortalData.MAX_GRAV_DURATION, entry.Value.gravityDuration);
 
 					Vector3 prevVel = entry.Value.cubeControl.rig.velocity;
 					float gravityScale = Time.deltaTime * (GRAVITY_MIN + (160f * entry.Value.gravityDuration));

@@ -6,7 +6,7 @@ using UnityEngine;
 public class SafetyCollision : MonoBehaviour {
 	
 	private void OnCollisionEnter(Collision col) {
-		if (col.gameObject.tag == "Cube") {
+		if (col.gameObject.tag == GameDefinitions.CUBE_TAG) {
 			col.gameObject.GetComponent<CubeController>().Saved();
 		}
 	}

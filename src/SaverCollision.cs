@@ -7,7 +7,7 @@ using UnityEngine;
 public class SaverCollision : MonoBehaviour,IOverwriteCollisionSound {
 	
 	private void OnCollisionEnter(Collision col) {
-		if (col.gameObject.tag == "Cube" && MonoSingleton<GameController>.instance.currentGameState == GameState.Started) {
+		if (col.gameObject.tag == GameDefinitions.CUBE_TAG && MonoSingleton<GameController>.instance.currentGameState == GameState.Started) {
 			CubeController cube = col.gameObject.GetComponent<CubeController>();
 			if (cube != null) {
 				// Disabling the cube's collider stops further collisions, so the same cube is not

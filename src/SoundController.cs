@@ -121,7 +121,7 @@ public class SoundController : MonoSingleton<SoundController>
             music = Instantiate(MusicPrefab, transform).GetComponent<AudioSource>();
         }
 
-        music.clip = Resources.Load<AudioClip>("Audio/Music/" + audioName);
+        music.clip = Resources.Load<AudioClip>(GameDefinitions.MUSIC_LOCATION + audioName);
         if (musicEnabled)
         {
             music.Play();

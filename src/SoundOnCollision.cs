@@ -7,7 +7,7 @@ public class SoundOnCollision : MonoBehaviour {
 	private string defaultSound = "Bounce";
 	
 	private void OnCollisionEnter(Collision col) {
-		if (col.gameObject.tag == "Cube") {
+		if (col.gameObject.tag == GameDefinitions.CUBE_TAG) {
 			string useSound = defaultSound;
             // If several components override the sound, the last one returned wins.
             foreach (IOverwriteCollisionSound collisionSoundNotifier in GetComponents<IOverwriteCollisionSound>()) {

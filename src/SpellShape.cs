@@ -37,7 +37,7 @@ public class SpellShape : SpellBase {
                 {
                     wOS.Shrink(2f, 0.25f, delegate
                     {
-                        wOS.gameObject.name = "Destroyed";
+                        wOS.gameObject.name = GameController.DESTROY_KEY;
                         Destroy(wOS.gameObject);
                     });
                 });

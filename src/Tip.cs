@@ -29,7 +29,7 @@ public class Tip {
             if (_icon != null) return _icon;
 
             if (string.IsNullOrEmpty(Resource))
-                Resource = "Sprites/Worlds/missing";
+                Resource = GameDefinitions.DEFAULT_IMAGE;
 
             _icon = Resources.Load<Sprite>(Resource);
             return _icon;

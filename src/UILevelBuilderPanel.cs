@@ -49,7 +49,7 @@ public class UILevelBuilderPanel : MonoSingleton<UILevelBuilderPanel> {
 
 		// One create button is built for each prefab under Resources/Objects, named after the
 		// prefab.
-		Object[] objPrefabs = Resources.LoadAll("Objects", typeof(GameObject));
+		Object[] objPrefabs = Resources.LoadAll(GameDefinitions.OBJECTS_LOCATION, typeof(GameObject));
 		List<GameObject> objPrefabList = new List<GameObject>();
 		foreach(Object obj in objPrefabs) {
 			objPrefabList.Add(obj as GameObject);
@@ -147,7 +147,7 @@ public class UILevelBuilderPanel : MonoSingleton<UILevelBuilderPanel> {
 	}
 
 	public void OnClickSaveAsButton() {
-		string path = StandaloneFileBrowser.SaveFilePanel("Save File", "F:/Documents/Development/Unity/Projects/Cube Rush/Assets/Resources/Levels", string.Empty, "json");
+		string path = StandaloneFileBrowser.SaveFilePanel("Save File", GameDefinitions.SAVE_LOAD_DIRECTORY, string.Empty, "json");
 		// A cancelled dialog keeps the level's file.
 		if (!string.IsNullOrEmpty(path)) {
 			savePath = path;
@@ -156,7 +156,7 @@ public class UILevelBuilderPanel : MonoSingleton<UILevelBuilderPanel> {
 	}
 
 	public void OnClickLoadButton() {
-		string[] paths = StandaloneFileBrowser.OpenFilePanel("Open File", "F:/Documents/Development/Unity/Projects/Cube Rush/Assets/Resources/Levels", "json", false);
+		string[] paths = StandaloneFileBrowser.OpenFilePanel("Open File", GameDefinitions.SAVE_LOAD_DIRECTORY, "json", false);
 		// An empty array means the dialog was cancelled; the loaded level is left unchanged.
 		if (paths.Length > 0) {
 			savePath = paths[0];
@@ -194,7 +194,7 @@ public class UILevelBuilderPanel : MonoSingleton<UILevelBuilderPanel> {
     }
 
     public void OnClickQuitButton() {
-		SceneManager.LoadScene("Launch");
+		SceneManager.LoadScene(GameDefinitions.LAUNCH_SCENE);
 	}
 
     public void OnEditTimeLimitField() {

@@ -29,7 +29,7 @@ public class WindPhysics : MonoBehaviour {
         scroll.uvAnimationRate.y = uvspeed;
     }
     private void OnTriggerStay(Collider col) {
-        if (col.gameObject.tag == "Cube") {
+        if (col.gameObject.tag == GameDefinitions.CUBE_TAG) {
             // Adds every stay step, so longer contact pushes harder.
             col.GetComponent<Rigidbody>().velocity += directionTrans.up * Time.deltaTime * speed;
         }

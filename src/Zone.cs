@@ -78,7 +78,7 @@ public class Zone {
             if (_icon != null) return _icon;
 
             if (string.IsNullOrEmpty(Resource))
-                Resource = "Sprites/Worlds/missing";
+                Resource = GameDefinitions.DEFAULT_IMAGE;
 
             _icon = Resources.Load<Sprite>(Resource);
             return _icon;
