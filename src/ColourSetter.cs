@@ -12,8 +12,8 @@ public class ColourSetter : MonoBehaviour {
 	}
 
 	void Start () {
-		// Random.Range with ints excludes the maximum, so this picks 1..Count; dictionary is empty
-		// here unless Init ran, and then only index 1 or white results.
+		// Random.Range with ints excludes the maximum, so this picks 1..Count; the dictionary is
+		// empty here until the first GetColour runs Init, so the first cube gets index 1 (Purple).
 		randCol = GetColour (UnityEngine.Random.Range (1, neonColourDict.Count + 1));
 		GetComponent<Renderer> ().material.color = randCol;
 	}

@@ -13,7 +13,7 @@ public class SelectionScaleAdjuster : MonoBehaviour,IReactToScaleComplete {
 
 	public void OnEnlargeComplete() {
 		Transform trf = this.transform.parent;
-		// Worked out but not used in the code shown.
+		// Worked out but not used.
 		isRotated = this.transform.localEulerAngles.x > 45f;
 		float localX = 1f;
 		float localY = 1f;

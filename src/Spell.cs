@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 public class Spell {
     /// <summary>
-    /// SPELL_COUNT_CAP is not used by any code in this file.
+    /// The most casts of one spell a player can hold.
     /// </summary>
     public const int SPELL_COUNT_CAP = 6;
 

@@ -55,7 +55,7 @@ namespace UnityEngine
 			return base.GetHashCode();
 		}
 
-		/// <summary>Destroys obj (a GameObject with its children, a component or an asset) at the end of the frame, or delay seconds later.</summary>
+		/// <summary>Destroys obj (a GameObject with its children, a component or an asset) at the end of the frame, or t seconds later.</summary>
 		public static void Destroy(Object obj, float t = 0f)
 		{
 			if (!(obj is null))
