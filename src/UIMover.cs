@@ -21,7 +21,7 @@ public class UIMover : MonoBehaviour {
     public bool startDisabled;
 	#endregion
 
-	#region MonoBehaviour LifeCylce
+	#region MonoBehaviour LifeCycle
 	void Awake () {
 		Init();
 	}
