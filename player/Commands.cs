@@ -208,7 +208,7 @@ public static class Commands
 		Collider trigger = other.GetComponent<Collider>();
 		if (trigger != null && !trigger.isTrigger) trigger = null;
 		List<Collider> cubes = Object.FindObjectsOfType(typeof(Collider)).OfType<Collider>()
-			.Where(c => c.enabled && c.gameObject.tag == "Cube" && c.gameObject != other).Take(n).ToList();
+			.Where(c => c.enabled && c.gameObject.tag == GameDefinitions.CUBE_TAG && c.gameObject != other).Take(n).ToList();
 		foreach (Collider cube in cubes)
 		{
 			cube.transform.position = other.transform.position;
